@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DebugManager : MonoBehaviour
+{
+    /// <summary>
+    /// Empty on purpose: nothing runs each frame.
+    /// </summary>
+    private void Update()
+    {
+    }
+}

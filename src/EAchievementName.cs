@@ -1,0 +1,28 @@
+/// <summary>
+/// Names match achievement identifiers used with Steamworks.NET, so they must not be renamed.
+/// Mission 2 optional sits before mission 1 optional; if the order of values is ever relied upon,
+/// keep it as is.
+/// </summary>
+public enum EAchievementName
+{
+    ACHIEVEMENT_MISSION_1_MAIN,
+    ACHIEVEMENT_MISSION_2_MAIN,
+    ACHIEVEMENT_MISSION_3_MAIN,
+    ACHIEVEMENT_MISSION_4_MAIN,
+    ACHIEVEMENT_MISSION_5_MAIN,
+    ACHIEVEMENT_MISSION_2_OPTIONAL,
+    ACHIEVEMENT_MISSION_1_OPTIONAL,
+    ACHIEVEMENT_MISSION_3_OPTIONAL,
+    ACHIEVEMENT_MISSION_4_OPTIONAL,
+    ACHIEVEMENT_MISSION_5_OPTIONAL,
+    ACHIEVEMENT_CATS,
+    ACHIEVEMENT_TRASH,
+    ACHIEVEMENT_TANUKI,
+    ACHIEVEMENT_BIKERS,
+    ACHIEVEMENT_RICH,
+    ACHIEVEMENT_PEOPLE,
+    ACHIEVEMENT_BEAUTY,
+    ACHIEVEMENT_SATISFACTION,
+    ACHIEVEMENT_UPGRADES,
+    ACHIEVEMENT_PERFECT_SHOPS
+}

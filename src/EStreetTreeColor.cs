@@ -1,0 +1,10 @@
+/// <summary>
+/// Tree colour choices for street trees.
+/// </summary>
+public enum EStreetTreeColor
+{
+    LightGreen,
+    DarkGreen,
+    Yellow,
+    Pink
+}

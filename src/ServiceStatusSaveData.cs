@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Status is true when the service is active.
+/// </summary>
+[Serializable]
+public struct ServiceStatusSaveData
+{
+    public EServiceName Service;
+    public bool Status;
+}

@@ -8,5 +8,6 @@ public enum EGameState
     BuildingCustomization,
     Management,
     Daytime,
-    DailyReport    
+    DailyReport,
+    Intro
 }

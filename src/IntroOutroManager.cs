@@ -77,6 +77,8 @@ public class IntroOutroManager : Singleton<IntroOutroManager>
 
     public static void ShowIntro()
     {
+        GameManager.SetStateWithoutChange(EGameState.Intro);
+
         if (MissionParameters.IsSandbox)
         {
             _instance._introSandboxPanel.SetActive(true);

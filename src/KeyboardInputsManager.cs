@@ -48,7 +48,13 @@ public class KeyboardInputsManager : Singleton<KeyboardInputsManager>
 
     private void CheckCameraCommands()
     {
+        // No camera control while a dialogue or a big menu panel covers the street.
+        if (DialogueManager.IsShowingDialogue || HUDManager.HasBigPanelOpened) return;
 
+        if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A)) CameraMover.Move(1);
+        if (Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D)) CameraMover.Move(-1);
+        if (Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W)) CameraMover.Zoom(1);
+        if (Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.S)) CameraMover.Zoom(-1);
     }
 
     private void CheckEscapeCommand()

@@ -146,6 +146,11 @@ public class DailyStatsManager : Singleton<DailyStatsManager>
         _openStats.Activities.Tanuki++;
     }
 
+    public static void RegisterShopHint(ShopHintData shopHint)
+    {
+        _openStats.Shops.ShopHint = shopHint;
+    }
+
     public static void RegisterNewTrash()
     {
         _openStats.Activities.TrashTotal++;

@@ -53,6 +53,15 @@ namespace Steamworks
         }
 
         public static bool StoreStats() => true;
+
+        /// <summary>For tests: clears the stats, and the achievements too when asked.</summary>
+        public static bool ResetAllStats(bool bAchievementsToo)
+        {
+            _intStats.Clear();
+            _floatStats.Clear();
+            if (bAchievementsToo) _achievements.Clear();
+            return true;
+        }
     }
 
     public static class SteamUtils

@@ -79,6 +79,17 @@ namespace UnityEngine
                 if (b._enabledSent && !b._destroyed) Call(b, Get(b).OnApplicationFocus, hasFocus);
         }
 
+        /// <summary>For tests: destroys every live object, DontDestroyOnLoad ones too, and resets time and quit.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in RootGameObjects) DestroyNow(go);
+            _toDestroy.Clear();
+            _animatorEvents.Clear();
+            DestroyDue();
+            Time.timeScale = 1f;
+            QuitRequested = false;
+        }
+
         internal static void Register(GameObject go) => _objects.Add(go);
 
         internal static Component CreateComponent(Type type, GameObject go)

@@ -60,7 +60,7 @@ public static class AchievementsManager
         int upgradedCount = StreetManager.Buildings.Count(x => x.UpgradableBuilding.IsUpgradedAtLeastOnce);
         if (upgradedCount >= UPGRADES_COUNT) Unlock(EAchievementName.ACHIEVEMENT_UPGRADES);
 
-        int perfectShopsCount = ShopsManager.Shops.Count(shop => GameData.ExistingClientTypes.Any(clientType => shop.GetGrade(clientType) == GameParameters.MaxShopGrade));
+        int perfectShopsCount = ShopsManager.Shops.Count(shop => GameData.ExistingClientTypes.Any(clientType => clientType != EClientType.Yokai && shop.GetGrade(clientType) == GameParameters.MaxShopGrade));
         if (perfectShopsCount >= PERFECT_SHOPS_COUNT) Unlock(EAchievementName.ACHIEVEMENT_PERFECT_SHOPS);
     }
 

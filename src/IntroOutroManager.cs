@@ -104,7 +104,7 @@ public class IntroOutroManager : Singleton<IntroOutroManager>
 
     private void RefreshOutroWin()
     {
-        _instance._outroDaysText.text = $"{GameManager.Day}";
+        _instance._outroDaysText.text = $"{ObjectivesManager.CompletionDay}";
         // The mission check is always "yes", since this panel appears only on a win; only the
         // optional check varies.
         _outroMissionCheck.sprite = UIParameters.CheckMissionYes;

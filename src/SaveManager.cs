@@ -19,8 +19,8 @@ public class SaveManager : SingletonMultiScene<SaveManager>
 
     private static MissionSaveData _missionSaveData;
     /// <summary>
-    /// Set only once mission data has actually been assigned; a missing file leaves it and the old
-    /// data unchanged.
+    /// Set only once mission data has actually been assigned; a missing file clears it and leaves
+    /// the old data unchanged.
     /// </summary>
     private static bool _hasLoadedMissionSave;
 
@@ -120,6 +120,7 @@ public class SaveManager : SingletonMultiScene<SaveManager>
         }
         else
         {
+            _hasLoadedMissionSave = false;
             Debug.LogWarning("Player Save does not exist!");
         }
     }

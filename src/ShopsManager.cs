@@ -46,8 +46,8 @@ public class ShopsManager : Singleton<ShopsManager>
     }
 
     /// <summary>
-    /// Writes into inner dictionaries through the indexer, so each building type must already have
-    /// its outer entry; LoadSave on empty tables, right after Initialize, fails on the first entry.
+    /// Writes into inner dictionaries through the indexer; a building type without a shop on the
+    /// street (its last one demolished) gets its outer entry here.
     /// </summary>
     public static void LoadSave()
     {
@@ -61,6 +61,7 @@ public class ShopsManager : Singleton<ShopsManager>
             foreach (IngredientQuantitySaveData ingredientQuantity in perfectRecipeSaveData.IngredientsQuantity)
                 ingredientsQuantity[ingredientQuantity.IngredientName] = ingredientQuantity.Quantity;
 
+            if (!_perfectRecipes.ContainsKey(perfectRecipeSaveData.BuildingType)) _perfectRecipes[perfectRecipeSaveData.BuildingType] = new Dictionary<EClientType, Dictionary<EIngredientName, int>>();
             _perfectRecipes[perfectRecipeSaveData.BuildingType]
                     [perfectRecipeSaveData.ClientType] =
                 ingredientsQuantity;
@@ -71,6 +72,7 @@ public class ShopsManager : Singleton<ShopsManager>
             List<EArticleName> articles = new List<EArticleName>();
             foreach (EArticleName article in perfectSelectionSaveData.Articles) articles.Add(article);
 
+            if (!_perfectSelections.ContainsKey(perfectSelectionSaveData.BuildingType)) _perfectSelections[perfectSelectionSaveData.BuildingType] = new Dictionary<EClientType, List<EArticleName>>();
             _perfectSelections[perfectSelectionSaveData.BuildingType][
                         perfectSelectionSaveData.ClientType] =
                     articles;

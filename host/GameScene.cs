@@ -319,7 +319,19 @@ public static class GameScene
         Set(management, "_newBuildingButton", MenuScene.ButtonTo(screen, "New building", management, nameof(ManagementManager.OnNewBuildingButtonClicked)));
         Set(management, "_startDayButton", MenuScene.ButtonTo(screen, "Start day", management, nameof(ManagementManager.OnStartDayButtonClicked)));
 
-        Set(management, "_upgradeWindow", Window<UpgradeWindow>(screen, "UpgradeWindow", management));
+        UpgradeWindow upgrade = Window<UpgradeWindow>(screen, "UpgradeWindow", management);
+        Set(upgrade, "_twoOptionsIntro", Child(upgrade.transform, "TwoOptionsIntro"));
+        Set(upgrade, "_oneOptionIntro", Child(upgrade.transform, "OneOptionIntro"));
+        // Each offer's texts sit on its button, the badge's text inside the badge, so hiding one hides them.
+        for (int i = 1; i <= 2; i++)
+        {
+            Button button = MenuScene.ButtonTo(upgrade.transform, "Upgrade " + i, upgrade, "OnButton" + i + "Clicked");
+            Set(upgrade, "_button" + i, button);
+            Texts(upgrade, button.transform, $"_upgrade{i}TextPrice", $"_upgrade{i}TextDetails", $"_upgrade{i}TextEffects");
+            Part(upgrade, button.transform, $"_upgrade{i}DiscountObject", $"_upgrade{i}DiscountText");
+            if (i == 2) Set(upgrade, "_button2GameObjects", new[] { button.gameObject });
+        }
+        Set(management, "_upgradeWindow", upgrade);
 
         ShopRecipeManagementWindow recipe = Window<ShopRecipeManagementWindow>(screen, "ShopRecipeWindow", management);
         ShopWindowParts(recipe);
@@ -384,7 +396,11 @@ public static class GameScene
     /// </summary>
     private static void ShopWindowParts(Component window)
     {
-        Set(window, "_shopNameDisplay", Add<ShopNameDisplay>("ShopName", window.transform));
+        ShopNameDisplay name = Add<ShopNameDisplay>("ShopName", window.transform);
+        TMP_InputField field = Add<TMP_InputField>("InputField", name.transform);
+        field.textComponent = MenuScene.Text(field.transform, "Text", "");
+        Set(name, "_inputField", field);
+        Set(window, "_shopNameDisplay", name);
         ShopManagementSatisfactionReport report = Add<ShopManagementSatisfactionReport>("Satisfaction", window.transform);
         Set(report, "_clientTypeShopReportPrefab", Prefab<ClientTypeShopReport>("ClientTypeShopReport"));
         Set(window, "_satisfactionReport", report);

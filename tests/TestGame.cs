@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Steamworks;
 using UnityEngine;
 using Xunit;
@@ -17,12 +19,32 @@ public class TestGame
     public TestGame(string dataPath = null, int seed = 1)
     {
         Engine.Reset();
+        ResetStatics();
         SteamUserStats.ResetAllStats(true);
         DataPath = dataPath ?? Directory.CreateTempSubdirectory("towntest").FullName;
         Application.persistentDataPath = DataPath;
         Random.InitState(seed);
         Commands.Start();
         Run("wait 1");
+    }
+
+    private static Dictionary<FieldInfo, object> _statics;
+
+    /// <summary>
+    /// The game's static fields back to what a fresh process has (as first read), static tables
+    /// emptied: a start or restart keeps nothing in memory from the last one.
+    /// </summary>
+    private static void ResetStatics()
+    {
+        _statics ??= typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
+        foreach (var (field, value) in _statics)
+        {
+            if (!field.IsInitOnly) field.SetValue(null, value);
+            if (value is not System.Array && value is System.Collections.IEnumerable and not string)
+                value.GetType().GetMethod("Clear", System.Type.EmptyTypes)?.Invoke(value, null);
+        }
     }
 
     /// <summary>Runs typed commands and returns what they printed.</summary>

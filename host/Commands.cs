@@ -144,7 +144,7 @@ public class Commands
         }
         MonoBehaviour target = targets[index];
 
-        List<Selectable> controls = All<Selectable>().Where(s => IsTied(s, target, method)).ToList();
+        List<Selectable> controls = All<Selectable>().Where(s => Placeholders.IsTied(s, target, method)).ToList();
         Selectable control = controls.FirstOrDefault(s => s.isActiveAndEnabled);
         if (control == null && controls.Count == 0 && Point(target, method))
         {
@@ -179,18 +179,6 @@ public class Commands
                 break;
         }
         Frame();
-    }
-
-    private static bool IsTied(Selectable control, MonoBehaviour target, string method)
-    {
-        return control switch
-        {
-            Button b => b.onClick.HasListener(target, method),
-            Toggle t => t.onValueChanged.HasListener(target, method),
-            TMP_Dropdown d => d.onValueChanged.HasListener(target, method),
-            TMP_InputField i => i.onEndEdit.HasListener(target, method),
-            _ => false,
-        };
     }
 
     private static bool Point(MonoBehaviour target, string method)

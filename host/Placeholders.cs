@@ -135,7 +135,7 @@ public static class Placeholders
         }
     }
 
-    private static bool IsTied(Selectable control, Component target, string method)
+    public static bool IsTied(Selectable control, Component target, string method)
     {
         return control switch
         {

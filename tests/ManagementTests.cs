@@ -268,6 +268,13 @@ public class ManagementTests
         Assert.Equal(shopPosition.x, StreetManager.Buildings[4].transform.position.x, 3);
         Assert.Equal(shopPosition.y, StreetManager.Buildings[4].transform.position.y, 3);
         Assert.DoesNotContain("DemolitionWindow", game.Show());
+
+        // The next day's save still holds the demolished shop type's tastes; continuing loads them.
+        RunDay(game);
+        game = game.Restart();
+        game.Run("click MenuPanelMain.OnSandboxPanelButtonClicked", "wait 1", "click MenuPanelSandbox.OnSandboxBuilderContinueButtonClicked", "wait 4");
+        Assert.Equal(5, StreetManager.Buildings.Count);
+        Assert.Equal(EGameState.Intro, GameManager.GameState);
     }
 
     [Fact]

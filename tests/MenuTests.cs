@@ -112,6 +112,10 @@ public class MenuTests
         Assert.Equal(EMissionName.SandboxBuilder, MissionParameters.CurrentMissionName);
         Assert.False(DialogueManager.IsShowingDialogue);
         Assert.Contains("IntroOutro/introSandbox/Title", game.Show());
+
+        // Back in the menu, the sandbox's save is no mission save: Play still shows.
+        game.Run("click IntroOutroManager.OnStartButtonClicked", "wait 2", "click HUDManager.OnSettingsButtonClicked", "click MiniMenuPanel.OnBackToMenuClicked", "wait 4");
+        Assert.Contains("OnContinueButtonClicked: Play", game.Show());
     }
 
     [Fact]

@@ -19,23 +19,6 @@ public static class Play
         return game;
     }
 
-    /// <summary>From the menu into the builder sandbox, past its intro and news, to management.</summary>
-    public static TestGame StartSandbox(this TestGame game)
-    {
-        game.Run("click MenuPanelMain.OnSandboxPanelButtonClicked", "wait 1", "click MenuPanelSandbox.OnSandboxBuilderStartButtonClicked", "wait 4");
-        game.SkipDialogue();
-        game.Run("click IntroOutroManager.OnStartButtonClicked", "wait 2");
-        game.ClosePopups();
-        return game;
-    }
-
-    /// <summary>Confirms the popups shown, one after the other.</summary>
-    public static void ClosePopups(this TestGame game)
-    {
-        for (int i = 0; i < 5 && TestGame.Find<PopupManager>()?.transform.GetChild(0).gameObject.activeSelf == true; i++)
-            game.Run("click PopupManager.OnConfirmButtonClicked", "wait 1");
-    }
-
     /// <summary>From management: starts the day, through its dialogue, at very fast speed.</summary>
     public static TestGame StartDay(this TestGame game)
     {

@@ -9,17 +9,7 @@ using Xunit;
 public class ManagementTests
 {
     /// <summary>From the menu into Sandbox Builder's first management phase.</summary>
-    internal static TestGame Builder(int seed = 1)
-    {
-        TestGame game = new TestGame(seed: seed);
-        game.Run("click MenuPanelMain.OnSandboxPanelButtonClicked", "wait 1",
-            "click MenuPanelSandbox.OnSandboxBuilderStartButtonClicked", "wait 4");
-        game.SkipDialogue();
-        game.Run("click IntroOutroManager.OnStartButtonClicked", "wait 2");
-        for (int i = 0; i < 5 && game.Run("click PopupManager.OnConfirmButtonClicked").Length == 0; i++)
-            game.Run("wait 1");
-        return game;
-    }
+    internal static TestGame Builder(int seed = 1) => new TestGame(seed: seed).StartSandbox();
 
     /// <summary>Chooses the card of that type (cards follow EBuildingType) and ends its customization.</summary>
     internal static Building Place(TestGame game, EBuildingType type)
@@ -55,8 +45,7 @@ public class ManagementTests
             game.Run("wait 2");
         game.Run("click ReportManager.OnEndButtonClicked", "wait 3");
         string screen = game.Show();
-        for (int i = 0; i < 5 && game.Run("click PopupManager.OnConfirmButtonClicked").Length == 0; i++)
-            game.Run("wait 1");
+        game.ClosePopups();
         return screen;
     }
 

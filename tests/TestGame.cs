@@ -63,11 +63,30 @@ public class TestGame
     public TestGame StartMission1()
     {
         Run("click MenuPanelMain.OnContinueButtonClicked", "wait 4");
+        return PastIntro();
+    }
+
+    /// <summary>From the builder sandbox's button in the menu to its first management phase.</summary>
+    public TestGame StartSandbox()
+    {
+        Run("click MenuPanelMain.OnSandboxPanelButtonClicked", "wait 1", "click MenuPanelSandbox.OnSandboxBuilderStartButtonClicked", "wait 4");
+        return PastIntro();
+    }
+
+    /// <summary>Through the intro dialogue and panel, and the popups that follow.</summary>
+    private TestGame PastIntro()
+    {
         SkipDialogue();
         Run("click IntroOutroManager.OnStartButtonClicked", "wait 2");
+        ClosePopups();
+        return this;
+    }
+
+    /// <summary>Confirms the popups shown, one after the other.</summary>
+    public void ClosePopups()
+    {
         for (int i = 0; i < 5 && Run("click PopupManager.OnConfirmButtonClicked").Length == 0; i++)
             Run("wait 1");
-        return this;
     }
 
     /// <summary>Clicks through an open dialogue, a line at a time.</summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -44,7 +45,7 @@ public class HiddenObject : MonoBehaviour, IPointerDownHandler
 
     /// <summary>
     /// Picks a random shop and a random client type other than Yokai, whose tastes never matter,
-    /// and tells one of that client type's tastes there.
+    /// and tells one of that client type's tastes there: for a selection shop, an article it likes.
     /// </summary>
     private void GiveShopHint()
     {
@@ -70,9 +71,9 @@ public class HiddenObject : MonoBehaviour, IPointerDownHandler
         }
         else if (shop is ShopSelection selectionShop)
         {
-            EArticleName article = selectionShop.Data.Articles[Random.Range(0, selectionShop.Data.Articles.Length)].Name;
-            hint.ArticleDisplayName = GameData.GetArticleDisplayName(article);
-            hint.IsArticleLiked = ShopsManager.GetPerfectSelection(shop.Data.BuildingType, hint.ClientType).Contains(article);
+            List<EArticleName> likedArticles = ShopsManager.GetPerfectSelection(selectionShop.Data.BuildingType, hint.ClientType);
+            hint.ArticleDisplayName = GameData.GetArticleDisplayName(likedArticles[Random.Range(0, likedArticles.Count)]);
+            hint.IsArticleLiked = true;
         }
 
         DailyStatsManager.RegisterShopHint(hint);

@@ -186,11 +186,12 @@ public class ShopsManager : Singleton<ShopsManager>
                                                                    .Take(GameParameters.ArticlesLikedCount)
                                                                    .ToList();
 
-        // When the other of Old and Young already has a selection, the first pick is swapped for
-        // the first article that the other type does not like, so the two sets are not the same.
-        // If the other type likes every article, FirstOrDefault returns null and reading .Name
-        // throws.
-        if (clientType == EClientType.Old && _perfectSelections[buildingType].ContainsKey(EClientType.Young))
+        // When the other of Old and Young already has a selection that holds every pick, the first
+        // pick is swapped for the first article that the other type does not like, so the two sets
+        // are not the same and no article is picked twice. If the other type likes every article,
+        // FirstOrDefault returns null and reading .Name throws.
+        if (clientType == EClientType.Old && _perfectSelections[buildingType].ContainsKey(EClientType.Young)
+            && _perfectSelections[buildingType][clientType].All(_perfectSelections[buildingType][EClientType.Young].Contains))
         {
             _perfectSelections[buildingType][clientType].RemoveAt(0);
             _perfectSelections[buildingType][clientType].Add(articlesData.Where(p =>
@@ -199,7 +200,8 @@ public class ShopsManager : Singleton<ShopsManager>
                 .Name);
         }
 
-        if (clientType == EClientType.Young && _perfectSelections[buildingType].ContainsKey(EClientType.Old))
+        if (clientType == EClientType.Young && _perfectSelections[buildingType].ContainsKey(EClientType.Old)
+            && _perfectSelections[buildingType][clientType].All(_perfectSelections[buildingType][EClientType.Old].Contains))
         {
             _perfectSelections[buildingType][clientType].RemoveAt(0);
             _perfectSelections[buildingType][clientType].Add(articlesData.Where(p =>

@@ -184,6 +184,32 @@ public class ManagementTests
     }
 
     [Fact]
+    public void LikedArticlesAreDistinctAndDifferBetweenOldAndYoung()
+    {
+        Builder();
+        for (int i = 0; i < 50; i++)
+        {
+            ShopsManager.RefreshSelections(EBuildingType.ShopBookstore);
+            var young = ShopsManager.GetPerfectSelection(EBuildingType.ShopBookstore, EClientType.Young);
+            var old = ShopsManager.GetPerfectSelection(EBuildingType.ShopBookstore, EClientType.Old);
+            Assert.Equal(GameParameters.ArticlesLikedCount, young.Distinct().Count());
+            Assert.Equal(GameParameters.ArticlesLikedCount, old.Distinct().Count());
+            Assert.False(old.All(young.Contains));
+        }
+    }
+
+    [Fact]
+    public void TheTanukiHintAtASelectionShopNamesALikedArticle()
+    {
+        TestGame game = Builder(seed: 3);
+        Place(game, EBuildingType.ShopKonbini);
+        RunDay(game, "wait 2", "click HiddenObject.OnPointerDown");
+        ShopHintData hint = DailyStatsManager.CompletedStats.Shops.ShopHint;
+        Assert.Equal(EBuildingType.ShopKonbini, hint.ShopType);
+        Assert.Contains(hint.ArticleDisplayName, ShopsManager.GetPerfectSelection(EBuildingType.ShopKonbini, hint.ClientType).Select(GameData.GetArticleDisplayName));
+    }
+
+    [Fact]
     public void ServicesWindowBrowsesAndHiresWhenMoneyAllows()
     {
         TestGame game = Builder();

@@ -45,8 +45,9 @@ public static class GameScene
         Parameters();
         foreach (Type manager in new[] { typeof(GameManager), typeof(ShopsManager), typeof(ServicesManager), typeof(SatisfactionManager),
             typeof(MoneyManager), typeof(DailyStatsManager), typeof(GameStatsManager), typeof(DailyEventsManager), typeof(ObjectivesManager),
-            typeof(KeyboardInputsManager), typeof(MusicManager) })
+            typeof(KeyboardInputsManager) })
             new GameObject(manager.Name).AddComponent(manager);
+        Set(new GameObject("MusicManager").AddComponent<MusicManager>(), "_musicMixerGroup", MusicGroup);
 
         Street();
         Daytime();

@@ -114,7 +114,8 @@ public static class MenuScene
             new daytimeSpeed { Name = EdaytimeSpeedName.Fast, Speed = 2 },
             new daytimeSpeed { Name = EdaytimeSpeedName.VeryFast, Speed = 3 },
         });
-        GameAssets.Set(Add<SoundsParameters>("SoundsParameters"), "_soundsData", GameAssets.Sounds);
+        SoundsParameters sounds = GameAssets.Set(Add<SoundsParameters>("SoundsParameters"), "_soundsData", GameAssets.Sounds);
+        GameAssets.Set(sounds, "_soundsMixerGroup", GameAssets.SoundGroup);
         UIParameters ui = Add<UIParameters>("UIParameters");
         foreach (string check in new[] { "_checkMissionNo", "_checkMissionYes", "_checkMissionOptionalNo", "_checkMissionOptionalYes" })
             GameAssets.Set(ui, check, new Sprite { name = check.Substring(1) });
@@ -222,7 +223,7 @@ public static class MenuScene
             GameAssets.Set(bars, "_barsImage", Add<Image>("Bars", bars.transform));
             GameAssets.Set(bars, "_barsSprites", levels.Select((_, i) => new Sprite { name = "Bars" + i }).ToArray());
             GameAssets.Set(panel, "_" + volume.ToLowerInvariant() + "Bars", bars);
-            GameAssets.Set(panel, "_" + (volume == "Music" ? "music" : "sound") + "Mixer", new UnityEngine.Audio.AudioMixer { name = volume });
+            GameAssets.Set(panel, "_" + (volume == "Music" ? "music" : "sound") + "Mixer", volume == "Music" ? GameAssets.MusicMixer : GameAssets.SoundMixer);
             ButtonTo(bars.transform, "-", panel, "On" + volume + "DownClicked");
             ButtonTo(bars.transform, "+", panel, "On" + volume + "UpClicked");
         }

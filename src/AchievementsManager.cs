@@ -50,7 +50,7 @@ public static class AchievementsManager
 
     /// <summary>
     /// Money, satisfaction, upgraded buildings and perfect shops are judged once the day is over.
-    /// A perfect shop has the max grade for at least one client type.
+    /// A perfect shop has the max grade for at least one client type other than Yokai.
     /// </summary>
     public static void EndDayTime()
     {

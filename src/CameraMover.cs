@@ -114,6 +114,10 @@ public class CameraMover : Singleton<CameraMover>
             if ((Vector2)transform.position == _targetPosition && _followTarget == null)
                 _hasTarget = false;
         }
+
+        // The crowd follows both the zoom and the villagers who come and go.
+        if (MusicManager.Instance != null)
+            MusicManager.RefreshDaytimeAmbiance();
     }
 
     /// <summary>
@@ -136,8 +140,6 @@ public class CameraMover : Singleton<CameraMover>
 
         _zoomedRatio = ratio;
         _camera.orthographicSize = Mathf.Lerp(_zoomedOutSize, _zoomedInSize, ratio);
-        if (MusicManager.Instance != null)
-            MusicManager.RefreshDaytimeAmbiance();
     }
 
     private void SetPosition(Vector2 position)

@@ -148,7 +148,7 @@ public class MenuPanelSettings : MenuPanel
     // An index past the end of the options is replaced before being shown in the dropdown.
     if (PlayerPrefsController.ResolutionIndex >= options.Count)
     {
-      PlayerPrefsController.SetResolutionIndex(Mathf.Max(0, options.Count - 1));
+      PlayerPrefsController.SetResolutionIndex(options.Count);
     }
 
     _resolutionDropdown.value = PlayerPrefsController.ResolutionIndex;

@@ -246,11 +246,21 @@ public class DaytimeTests
 
         game.SkipDialogue();
         game.Run("wait 2", "key W", "key W", "key W", "key W", "key W", "key W", "key W", "key W");
-        Assert.True(Track(EMusicName.AmbianceCrowd).volume > 0);
+        // At a fixed zoom the crowd follows the villagers who come and go.
+        int villagers = VillagersManager.CurrentVillagersCount;
+        for (int i = 0; i < 30 && VillagersManager.CurrentVillagersCount == villagers; i++) game.Run("wait 1");
+        Assert.NotEqual(villagers, VillagersManager.CurrentVillagersCount);
+        Assert.Equal(VillagersManager.CurrentVillagersCount / 20f * (CameraMover.ZoomedRatio - 0.5f) * 0.3f, Track(EMusicName.AmbianceCrowd).volume, 4);
 
         Assert.NotNull(WaitFor<Trash>(game, 20));
         game.Run("click Trash.OnPointerDown");
-        Assert.Contains(Commands.All<SoundsParameters>().First().GetComponents<AudioSource>(), s => s.clip?.name == "Trash" && s.isPlaying);
+        AudioSource trash = Commands.All<SoundsParameters>().First().GetComponents<AudioSource>().First(s => s.clip?.name == "Trash" && s.isPlaying);
+
+        // The game's settings set the mixers that the music and the sounds play through.
+        game.Run("click HUDManager.OnSettingsButtonClicked", "click MiniMenuPanel.OnGameSettingsButtonClicked",
+            "click MenuPanelSettings.OnMusicDownClicked", "click MenuPanelSettings.OnSoundsDownClicked");
+        Assert.True(Track(EMusicName.MusicMid).outputAudioMixerGroup.audioMixer.GetFloat("MusicVolume", out float music) && music == -15);
+        Assert.True(trash.outputAudioMixerGroup.audioMixer.GetFloat("SoundsVolume", out float sounds) && sounds == -15);
     }
 
     [Fact]

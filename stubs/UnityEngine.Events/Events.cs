@@ -43,8 +43,6 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) => RuntimeCalls.Add(call);
 
-        protected void RemoveCall(Delegate call) => RuntimeCalls.Remove(call);
-
         /// <summary>Calls the persistent listeners and returns the runtime ones to call next, as the engine orders them.</summary>
         protected IEnumerable<Delegate> InvokePersistentCalls(object[] args)
         {
@@ -87,7 +85,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
 
         public void Invoke()
         {
@@ -99,7 +96,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0)
         {

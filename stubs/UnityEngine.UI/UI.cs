@@ -135,9 +135,6 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
-        public InputButton button;
         public Vector2 position;
     }
 

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => _bools[name] = value;
 
-        public bool GetBool(string name) => _bools.TryGetValue(name, out bool value) && value;
-
         internal void PlayEntry() => Schedule(null);
 
         private void Schedule(string trigger)

@@ -48,15 +48,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
 
-        public void StopCoroutine(Coroutine routine) => routine?.Stop();
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (_coroutines == null) return;
-            foreach (Coroutine c in _coroutines.ToArray())
-                if (c._routine == routine) c.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             if (_coroutines == null) return;

@@ -48,7 +48,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public class AudioSource : Behaviour
@@ -62,8 +61,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 
     public class Collider2D : Behaviour { }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's coroutines and yield instructions (scaled/realtime waits, end of frame, async operations).
+// Stand-in for the engine's coroutines and yield instructions (realtime waits, end of frame, async operations).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,12 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float _seconds;
-        public WaitForSeconds(float seconds) => _seconds = seconds;
-    }
 
     public class WaitForSecondsRealtime : YieldInstruction
     {
@@ -29,7 +23,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        private enum Wait { Frame, Scaled, Realtime, EndOfFrame, Operation, Child }
+        private enum Wait { Frame, Realtime, EndOfFrame, Operation, Child }
 
         private static readonly List<Coroutine> _running = new List<Coroutine>();
         private readonly MonoBehaviour _owner;
@@ -95,10 +89,6 @@ namespace UnityEngine
                 _frame = Engine.FrameCount + 1;
                 switch (_routine.Current)
                 {
-                    case WaitForSeconds w:
-                        _wait = Wait.Scaled;
-                        _until = Time._time + w._seconds;
-                        return;
                     case WaitForSecondsRealtime w:
                         _wait = Wait.Realtime;
                         _until = Time._unscaledTime + w.waitTime;
@@ -139,7 +129,6 @@ namespace UnityEngine
             if (endOfFrame || _wait == Wait.Child || Engine.FrameCount < _frame) return false;
             switch (_wait)
             {
-                case Wait.Scaled: return Time._time + 1e-5 >= _until;
                 case Wait.Realtime: return Time._unscaledTime + 1e-5 >= _until;
                 case Wait.Operation: return _operation.isDone;
                 default: return true;

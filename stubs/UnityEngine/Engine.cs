@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         private sealed class Messages
         {
-            public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy, OnApplicationFocus;
+            public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy;
         }
 
         private const BindingFlags DeclaredInstance = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -70,13 +70,6 @@ namespace UnityEngine
             DestroyDue();
             Input.EndFrame();
             InFrame = false;
-        }
-
-        /// <summary>Sends OnApplicationFocus(hasFocus) to every enabled behaviour.</summary>
-        public static void Focus(bool hasFocus)
-        {
-            foreach (MonoBehaviour b in _behaviours.ToArray())
-                if (b._enabledSent && !b._destroyed) Call(b, Get(b).OnApplicationFocus, hasFocus);
         }
 
         /// <summary>For tests: destroys every live object, DontDestroyOnLoad ones too, and resets time and quit.</summary>
@@ -234,7 +227,6 @@ namespace UnityEngine
                     Update = FindMethod(t, "Update"),
                     LateUpdate = FindMethod(t, "LateUpdate"),
                     OnDestroy = FindMethod(t, "OnDestroy"),
-                    OnApplicationFocus = FindMethod(t, "OnApplicationFocus", typeof(bool)),
                 };
             }
             return m;

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-
         public static int Abs(int value) => Math.Abs(value);
         public static float Abs(float f) => Math.Abs(f);
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;

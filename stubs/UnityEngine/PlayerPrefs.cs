@@ -30,23 +30,7 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0)
             => Prefs[key] is JValue { Type: JTokenType.Integer } value ? (int)value : defaultValue;
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-            => Prefs[key] is JValue { Type: JTokenType.Float } value ? (float)value : defaultValue;
-
-        public static string GetString(string key, string defaultValue = "")
-            => Prefs[key] is JValue { Type: JTokenType.String } value ? (string)value : defaultValue;
-
         public static void SetInt(string key, int value) => Set(key, new JValue(value));
-        public static void SetFloat(string key, float value) => Set(key, new JValue(value));
-        public static void SetString(string key, string value) => Set(key, new JValue(value));
-
-        public static bool HasKey(string key) => Prefs.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            Prefs.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {

@@ -16,7 +16,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name => _name;
-        public bool IsValid() => _handle > 0;
 
         public bool Equals(Scene other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is Scene s && Equals(s);

@@ -10,9 +10,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)_time;
-        public static float unscaledTime => (float)_unscaledTime;
-        public static float realtimeSinceStartup => (float)_unscaledTime;
-        public static int frameCount => Engine.FrameCount;
 
         internal static void Advance(float unscaledDelta)
         {

@@ -397,11 +397,7 @@ public static class GameScene
     /// </summary>
     private static void ShopWindowParts(Component window)
     {
-        ShopNameDisplay name = Add<ShopNameDisplay>("ShopName", window.transform);
-        TMP_InputField field = Add<TMP_InputField>("InputField", name.transform);
-        field.textComponent = MenuScene.Text(field.transform, "Text", "");
-        Set(name, "_inputField", field);
-        Set(window, "_shopNameDisplay", name);
+        Set(window, "_shopNameDisplay", ShopName(window.transform));
         ShopManagementSatisfactionReport report = Add<ShopManagementSatisfactionReport>("Satisfaction", window.transform);
         Set(report, "_clientTypeShopReportPrefab", Prefab<ClientTypeShopReport>("ClientTypeShopReport"));
         Set(window, "_satisfactionReport", report);
@@ -413,6 +409,18 @@ public static class GameScene
         Set(hints, "_thoughtContent", thought);
         Texts(hints, thought.transform, "_nameText", "_thoughtText");
         Set(window, "_hintAndThoughtDisplay", hints);
+    }
+
+    /// <summary>
+    /// A shop's name in its input field, as the shop windows and the report show it.
+    /// </summary>
+    private static ShopNameDisplay ShopName(Transform parent)
+    {
+        ShopNameDisplay name = Add<ShopNameDisplay>("ShopName", parent);
+        TMP_InputField field = Add<TMP_InputField>("InputField", name.transform);
+        field.textComponent = MenuScene.Text(field.transform, "Text", "");
+        Set(name, "_inputField", field);
+        return name;
     }
 
     private static PerfectIndicator PerfectIndicator() => Prefab<PerfectIndicator>("PerfectIndicator");
@@ -473,6 +481,14 @@ public static class GameScene
         Transform screen = Child(report.transform, "Screen").transform;
         Set(report, "_UIScreen", screen.gameObject);
         MenuScene.ButtonTo(screen, "Next day", report, nameof(ReportManager.OnEndButtonClicked));
+        ToggleGroup tabs = screen.gameObject.AddComponent<ToggleGroup>();
+        foreach (string tab in new[] { "Overall", "Shops", "Satisfaction" })
+        {
+            Toggle toggle = MenuScene.ToggleTo(screen, tab, report, "On" + tab + "ButtonClicked");
+            toggle.group = tabs;
+            toggle.SetIsOnWithoutNotify(tab == "Overall");
+            Set(report, "_toggle" + tab, toggle);
+        }
 
         OverallReportPanel overall = Add<OverallReportPanel>("Overall", screen);
         Set(overall, "_objectivesPanel", Objectives(overall.transform, false));
@@ -487,6 +503,7 @@ public static class GameScene
         {
             ShopReport shop = Add<ShopReport>(field.TrimStart('_'), shops.transform);
             Set(shop, "_clientTypeShopReportPrefab", Prefab<ClientTypeShopReport>("ClientTypeShopReport"));
+            Set(shop, "_shopNameDisplay", ShopName(shop.transform));
             Set(shops, field, shop);
         }
         Set(report, "_panelShops", shops.gameObject);

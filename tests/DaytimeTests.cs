@@ -197,11 +197,14 @@ public class DaytimeTests
         Assert.Contains("Report/Screen/Overall/", game.Show());
         string shops = game.Run("click ReportManager.OnShopsButtonClicked", "show");
         Assert.Contains("Shops/shopReport1/_buildingTypeName: Ramen", shops);
+        Assert.Contains("Shops/shopReport1/ShopName/InputField/Text: " + ShopsManager.Shops[0].DisplayName, shops);
         Assert.DoesNotContain("Report/Screen/Overall/", shops);
         Assert.Contains($"Shops/_totalSalesText: ${DailyStatsManager.CompletedStats.Money.Shops}", shops);
         string satisfaction = game.Run("click ReportManager.OnSatisfactionButtonClicked", "show");
         Assert.Contains($"Satisfaction/_overralValue/_valueText: {SatisfactionManager.ClampedSatisfaction}%", satisfaction);
         Assert.DoesNotContain("Report/Screen/Shops/", satisfaction);
+        Assert.Contains("Report/Screen/Overall/", game.Run("click ReportManager.OnOverallButtonClicked", "show"));
+        game.Run("click ReportManager.OnShopsButtonClicked");
 
         string transition = game.Run("click ReportManager.OnEndButtonClicked", "wait 0.5", "show");
         Assert.Contains("DayTransition/Screen/textDay: 2", transition);
@@ -210,6 +213,9 @@ public class DaytimeTests
         game.Run("wait 2");
         Assert.Equal(EGameState.Management, GameManager.GameState);
         Assert.Contains("HUD/Canvas/dayText: 2", game.Show());
+        Assert.StartsWith("not shown", game.Run("click ReportManager.OnShopsButtonClicked"));
+        // Opened again, the report is on Overall and one click shows the shops.
+        Assert.Contains("Report/Screen/Shops/", game.Run("click HUDManager.OnReportButtonClicked", "click ReportManager.OnShopsButtonClicked", "show"));
 
         game.Restart().Run("click MenuPanelMain.OnContinueButtonClicked", "wait 4");
         Assert.Equal(2, GameManager.Day);

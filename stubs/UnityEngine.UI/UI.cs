@@ -81,13 +81,13 @@ namespace UnityEngine.UI
             if (_group != null) _group.UnregisterToggle(this);
         }
 
-        /// <summary>As the engine: in a group that can't be switched off, the last toggle on stays on (and still reports).</summary>
+        /// <summary>As the engine: in a group, the last toggle on stays on (and still reports).</summary>
         private void Set(bool value, bool sendCallback)
         {
             if (_isOn == value) return;
             _isOn = value;
             if (_group != null && _group.isActiveAndEnabled && isActiveAndEnabled
-                && (_isOn || (!_group.AnyTogglesOn() && !_group.allowSwitchOff)))
+                && (_isOn || !_group.AnyTogglesOn()))
             {
                 _isOn = true;
                 _group.NotifyToggleOn(this, sendCallback);
@@ -98,11 +98,7 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : MonoBehaviour
     {
-        [SerializeField] private bool _allowSwitchOff;
-
         private readonly List<Toggle> _toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get => _allowSwitchOff; set => _allowSwitchOff = value; }
 
         internal void RegisterToggle(Toggle toggle)
         {

@@ -204,6 +204,7 @@ public class DaytimeTests
         Assert.Contains($"Satisfaction/_overralValue/_valueText: {SatisfactionManager.ClampedSatisfaction}%", satisfaction);
         Assert.DoesNotContain("Report/Screen/Shops/", satisfaction);
         Assert.Contains("Report/Screen/Overall/", game.Run("click ReportManager.OnOverallButtonClicked", "show"));
+        // Left on the shops tab, for the next opening.
         game.Run("click ReportManager.OnShopsButtonClicked");
 
         string transition = game.Run("click ReportManager.OnEndButtonClicked", "wait 0.5", "show");

@@ -9,7 +9,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)_time;
 
         internal static void Advance(float unscaledDelta)
         {

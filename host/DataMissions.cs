@@ -262,7 +262,7 @@ public static class DataMissions
             Event(EDailyEventType.CatsBonusPercentage, 100, "Cat day", "Twice as many cats today."),
             Event(EDailyEventType.ClientsOfClientTypeBonusPercentage, 30, "Elderly outing", "30% more elderly clients today.", client: EClientType.Old),
             Event(EDailyEventType.BikesBonusPercentage, 100, "Bike race", "Twice as many bikes today."),
-            Event(EDailyEventType.ProfitShiftForClientTypeValue, -2, "Pay day", "Prices feel $2 cheaper to everyone today."),
+            Event(EDailyEventType.ProfitShiftForClientTypeValue, -2, "Pay day", "Prices feel $2 cheaper to young people today.", client: EClientType.Young),
             Event(EDailyEventType.YoungBecomesOld, 0, "Birthday", "A young resident is now elderly."),
             Event(EDailyEventType.BuildingTypePriceBonusPercentage, -30, "Boba sale", "Boba shops cost 30% less today.", building: EBuildingType.ShopBoba),
             Event(EDailyEventType.ClientsInShopTypeBonusPercentage, 30, "Ramen day", "30% more clients at ramen shops today.", building: EBuildingType.ShopRamen),

@@ -103,15 +103,15 @@ public class BuildingSelectionManager : Singleton<BuildingSelectionManager>
     }
 
     /// <summary>
-    /// Wraps below 0 to the last card. With no cards this gives -1, which the bounds check above
-    /// would not stop.
+    /// Wraps below 0 to the last card; with no cards it stays at 0, which the bounds check above
+    /// stops.
     /// </summary>
     public void OnSelectCardLeftClicked()
     {
         _selectedBuildingIndex--;
         if (_selectedBuildingIndex < 0)
         {
-            _selectedBuildingIndex = _currentCards.Count - 1;
+            _selectedBuildingIndex = Mathf.Max(0, _currentCards.Count - 1);
         }
 
         RefreshSelectedCard();

@@ -19,9 +19,8 @@ public class ClientTypeData : ScriptableObject
 
     public string GetRandomName()
     {
-        // The names file is split only on '\n', so Windows line endings leave a trailing '\r' on
-        // each name, and a final newline yields an empty name that can be picked.
-        string[] names = _namesFile.text.Split('\n');
+        // Split on both line endings, with empty lines dropped, so no name keeps a '\r' or is empty.
+        string[] names = _namesFile.text.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         return names[Random.Range(0, names.Length)];
     }
 

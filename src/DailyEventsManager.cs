@@ -110,6 +110,9 @@ public class DailyEventsManager : Singleton<DailyEventsManager>
 
     static void ExecuteYoungBecomesOld(DailyEventData data)
     {
+        // With nobody young, as a fixed day or the unchecked redraw can bring it, no one changes.
+        if (StreetManager.People.GetValueOrDefault(EClientType.Young) == 0) return;
+
         if (StreetManager.People.ContainsKey(EClientType.Young))
         {
             // Each count changes only if that client type exists, so the total can shift when only
@@ -134,8 +137,7 @@ public class DailyEventsManager : Singleton<DailyEventsManager>
     {
         if (_currentEvent == null) return 0;
 
-        // Same shift for every client type; the argument is not checked.
-        if (_currentEvent.Type == EDailyEventType.ProfitShiftForClientTypeValue)
+        if (_currentEvent.Type == EDailyEventType.ProfitShiftForClientTypeValue && _currentEvent.ClientTypeParameter == clientType)
         {
             return _currentEvent.IntParameter;
         }

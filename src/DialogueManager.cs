@@ -230,9 +230,11 @@ public class DialogueManager : Singleton<DialogueManager>
     {
         if (_currentCallback != null)
         {
-            _currentCallback();
-            // Cleared after the call so a later close animation does not run it again.
+            DialogueCompletedCallback callback = _currentCallback;
+            // Cleared before the call so a later close animation does not run it again, and a
+            // dialogue that the callback starts keeps its own callback.
             _currentCallback = null;
+            callback();
         }
     }
 

@@ -29,9 +29,7 @@ public class EndMenuMusicManager : MonoBehaviour
     {
         _startVolume = 0;
         _targetVolume = _defaultVolume;
-        // Starting halfway skips the first half of the fade: with a fade time of 1 the volume
-        // jumps to half the default.
-        _timer = 0.5f;
+        _timer = 0;
     }
     
     public void FadeOut()

@@ -47,9 +47,8 @@ public class HintAndThoughtsDisplay : MonoBehaviour
 
     public void Initialize(List<Thought> thoughts, ShopHintData shopHintData, bool hasShopHint)
     {
-        // This dereferences thoughts before the null fallback below. It hides the panel when there
-        // is nothing to show.
-        if(!hasShopHint && thoughts.Count == 0)
+        // It hides the panel when there is nothing to show.
+        if(!hasShopHint && (thoughts == null || thoughts.Count == 0))
         {
             gameObject.SetActive(false);
             return;

@@ -32,9 +32,7 @@ public class MenuMusicManager : Singleton<MenuMusicManager>
     {
         _startVolume = 0;
         _targetVolume = _defaultVolume;
-        // Starting at 0.5 with a fade time of 1 means the fade-in begins at half of the default
-        // volume.
-        _timer = 0.5f;
+        _timer = 0;
     }
     
     public void FadeOut()

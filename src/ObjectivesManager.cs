@@ -304,7 +304,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
     /// <summary>
     /// There are at least N people of data.ClientType in the city.
     /// </summary>
-    private bool IsClientTypeMoreThan(ObjectiveData data) => StreetManager.People[data.ClientTypeParameter] >= data.IntParameter;
+    private bool IsClientTypeMoreThan(ObjectiveData data) => StreetManager.People.GetValueOrDefault(data.ClientTypeParameter) >= data.IntParameter;
 
     /// <summary>
     /// You have earned at least N today.
@@ -329,7 +329,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
     /// <summary>
     /// N% of the people are EClientType.Young.
     /// </summary>
-    private bool IsPercentYoungMoreThan(ObjectiveData data) => Mathf.RoundToInt(100f * StreetManager.People[EClientType.Young] / StreetManager.TotalPeople) >= data.IntParameter;
+    private bool IsPercentYoungMoreThan(ObjectiveData data) => Mathf.RoundToInt(100f * StreetManager.People.GetValueOrDefault(EClientType.Young) / StreetManager.TotalPeople) >= data.IntParameter;
 
     /// <summary>
     /// There are at least N perfect shops of data.ShopType.
@@ -547,20 +547,20 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
     /// </summary>
     private static ObjectiveProgression GetProgressPercentYoungMoreThan(ObjectiveData data)
     {
-        // Both keys are needed because the bar compares young to old plus one; the +1 prevents
-        // division by zero when there are no old people, e.g. 4 young and 3 old gives 4/4 = full.
         if (StreetManager.People.ContainsKey(EClientType.Young) == false || StreetManager.People.ContainsKey(EClientType.Old) == false)
         {
             // No bar is shown while either group is absent from the table.
             return new ObjectiveProgression { HasProgression = false, ValueText = $"{0}", TotalText = $"{data.IntParameter}", Progression = 0, };
         }
 
+        // The bar compares the young share, in percent as the check rounds it, to the target.
+        int value = Mathf.RoundToInt(100f * StreetManager.People[EClientType.Young] / Mathf.Max(1, StreetManager.TotalPeople));
         return new ObjectiveProgression
         {
             HasProgression = true,
-            ValueText = $"{StreetManager.People[EClientType.Young]}",
-            TotalText = $"{StreetManager.People[EClientType.Old] + 1}",
-            Progression = Mathf.Clamp01((float)StreetManager.People[EClientType.Young] / (StreetManager.People[EClientType.Old] + 1)),
+            ValueText = $"{value}",
+            TotalText = $"{data.IntParameter}%",
+            Progression = Mathf.Clamp01((float)value / data.IntParameter),
         };
     }
 

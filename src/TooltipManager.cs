@@ -42,10 +42,9 @@ public class TooltipManager : Singleton<TooltipManager>
             {
                 _currentPivot.y = 0f;
             }
-            else if (_currentPivot.x == 0f && _currentPivot.y == 1f)
-            {
-                _currentOffset = new Vector2(_tooltipOffset, -_tooltipOffset);
-            }
+            // Only the top-left pivot hangs the tooltip below and right of the mouse, under the
+            // cursor, so only it is offset, wherever the mouse is.
+            _currentOffset = _currentPivot.x == 0f && _currentPivot.y == 1f ? new Vector2(_tooltipOffset, -_tooltipOffset) : Vector2.zero;
             _tooltipTransform.pivot = _currentPivot;
             // Runs in LateUpdate so the position uses this frame's mouse after other updates have
             // run.

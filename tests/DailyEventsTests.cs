@@ -79,7 +79,7 @@ public class DailyEventsTests
     [Fact]
     public void DayBonusesAddBikesCatsClientsTrashAndCheaperFeelingPrices()
     {
-        (int bikes, int cats, int young, int old, int trash, int priceGrade, int profit) Day(EDailyEventType type)
+        (int bikes, int cats, int young, int old, int trash, int priceGrade, int profit, int oldPriceGrade) Day(EDailyEventType type)
         {
             var game = SandboxWith(type).Build(6);
             game.Run("click ManagementManager.OnStopManagingBuildingClicked");
@@ -88,7 +88,7 @@ public class DailyEventsTests
             ShopStats shop = stats.Shops.ShopStats.Single();
             ClientTypeShopStats young = shop.GetClientTypeStats(EClientType.Young);
             return (stats.Activities.BikesTotal, stats.Activities.CatsTotal, young.ClientsCount, shop.GetClientTypeStats(EClientType.Old).ClientsCount,
-                stats.Activities.TrashTotal, young.PriceGrade, young.ProfitPerClient);
+                stats.Activities.TrashTotal, young.PriceGrade, young.ProfitPerClient, shop.GetClientTypeStats(EClientType.Old).PriceGrade);
         }
 
         var plain = Day(EDailyEventType.UpgradesPriceBonusPercentage);
@@ -105,6 +105,8 @@ public class DailyEventsTests
         var payDay = Day(EDailyEventType.ProfitShiftForClientTypeValue);
         Assert.True(payDay.priceGrade > plain.priceGrade);
         Assert.Equal(plain.profit, payDay.profit);
+        // Only the event's client type feels the shift.
+        Assert.Equal(plain.oldPriceGrade, payDay.oldPriceGrade);
     }
 
     [Fact]

@@ -95,6 +95,20 @@ public class ManagementTests
         Assert.Equal(5, StreetManager.Beauty);
         Assert.Equal(20, StreetManager.TotalPeople);
         Assert.Contains("moneyText: $980", game.Show());
+
+        // A mission with no buildings: the left arrow keeps an empty selection.
+        MissionData data = GameAssets.Missions.First(m => m.Name == EMissionName.SandboxBuilder).Data;
+        BuildingData[] buildings = data.BuildingsData;
+        GameAssets.Set(data, "_buildingsData", new BuildingData[0]);
+        try
+        {
+            game.Run("click ManagementManager.OnStopManagingBuildingClicked", "click ManagementManager.OnNewBuildingButtonClicked", "wait 1");
+            Assert.DoesNotContain("error", game.Run("click BuildingSelectionManager.OnSelectCardLeftClicked"));
+        }
+        finally
+        {
+            GameAssets.Set(data, "_buildingsData", buildings);
+        }
     }
 
     [Fact]
@@ -284,12 +298,15 @@ public class ManagementTests
         Assert.Equal(shopPosition.y, StreetManager.Buildings[4].transform.position.y, 3);
         Assert.DoesNotContain("DemolitionWindow", game.Show());
 
-        // The next day's save still holds the demolished shop type's tastes; continuing loads them.
+        // The next day's save still holds the tastes of the demolished boba and konbini; continuing loads them.
+        Place(game, EBuildingType.ShopKonbini);
+        game.Run("click ManagementManager.OnStopManagingBuildingClicked", "click Building#5.OnDemolishButtonClicked", "click DemolitionWindow.OnConfirmDemolition", "wait 1");
         RunDay(game);
         game = game.Restart();
         game.Run("click MenuPanelMain.OnSandboxPanelButtonClicked", "wait 1", "click MenuPanelSandbox.OnSandboxBuilderContinueButtonClicked", "wait 4");
         Assert.Equal(5, StreetManager.Buildings.Count);
         Assert.Equal(EGameState.Intro, GameManager.GameState);
+        Assert.True(ShopsManager.HasPerfectSelections(EBuildingType.ShopKonbini));
     }
 
     [Fact]

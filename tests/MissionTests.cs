@@ -163,16 +163,22 @@ public class MissionTests
         Assert.StartsWith("Scene: EndScene", game.Show());
         Assert.True(DialogueManager.IsShowingDialogue);
         Assert.DoesNotContain("End/Credits", game.Show());
-        game.SkipDialogue();
+        // Once the dialogue ends, the music fades in from silence.
+        AudioSource music = TestGame.Find<EndMenuMusicManager>().GetComponent<AudioSource>();
+        for (int i = 0; i < 600 && music.volume == 0; i++)
+            game.Run("key Mouse0");
+        Assert.InRange(music.volume, 0.001f, 0.01f);
         game.Run("wait 5");
         Assert.Contains("End/Credits/Text: Press Escape to return to the menu.", game.Show());
-        AudioSource music = TestGame.Find<EndMenuMusicManager>().GetComponent<AudioSource>();
         Assert.True(music.volume > 0.1f);
         Assert.NotEmpty(Commands.All<EndMenuLightbug>());
 
         game.Run("key Escape", "wait 0.5");
         Assert.InRange(music.volume, 0.01f, 0.1f);
-        game.Run("wait 4");
+        for (int i = 0; i < 150 && TestGame.Find<MenuMusicManager>() == null; i++)
+            game.Run("wait 0.03");
         Assert.StartsWith("Scene: MenuScene", game.Show());
+        // The menu's music fades in from silence too.
+        Assert.InRange(TestGame.Find<MenuMusicManager>().GetComponent<AudioSource>().volume, 0f, 0.01f);
     }
 }

@@ -48,7 +48,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
 
     /// <summary>
     /// Resets only the mandatory flag and the status table; the optional flag and completion day
-    /// keep their previous values until the next win overwrites them.
+    /// are set by LoadSave, which always follows, from the mission's save.
     /// </summary>
     public static void Initialize()
     {

@@ -34,9 +34,9 @@ public class EndMenuManager : Singleton<EndMenuManager>
         if (endMenuMusicManagerScript != null)
             endMenuMusicManagerScript.FadeIn();
 
-        Singleton<EndMenuManager>._instance._animator.SetTrigger("Credits");
+        _instance._animator.SetTrigger("Credits");
         // Lightbugs start only after the dialogue; the timer stays at zero until this sets it.
-        Singleton<EndMenuManager>._instance._lightbugsTimer = Random.Range(Singleton<EndMenuManager>._instance._lightbugsFrequencyMin, Singleton<EndMenuManager>._instance._lightbugsFrequencyMax);
+        _instance._lightbugsTimer = Random.Range(_instance._lightbugsFrequencyMin, _instance._lightbugsFrequencyMax);
     }
 
     private void Update()

@@ -20,26 +20,26 @@ public class MainMenuManager : Singleton<MainMenuManager>
 
     public static void OpenPanelMain()
     {
-        Singleton<MainMenuManager>._instance._panelMain.Open();
+        _instance._panelMain.Open();
     }
 
     public static void OpenPanelMission()
     {
-        Singleton<MainMenuManager>._instance._panelMission.Open();
+        _instance._panelMission.Open();
     }
 
     public static void OpenPanelSettings()
     {
-        Singleton<MainMenuManager>._instance._panelSettings.Open();
+        _instance._panelSettings.Open();
     }
 
     public static void OpenPanelCredits()
     {
-        Singleton<MainMenuManager>._instance._panelCredit.Open();
+        _instance._panelCredit.Open();
     }
 
     public static void OpenPanelSandbox()
     {
-        Singleton<MainMenuManager>._instance._panelSandbox.Open();
+        _instance._panelSandbox.Open();
     }
 }

@@ -36,7 +36,7 @@ public class StreetManager : Singleton<StreetManager>
     /// Buildings march along a fixed diagonal: each unit of width moves one unit left and about
     /// 0.577 (tan 30°) down, so a width of 3 sits at (-3, -1.73) from the first point.
     /// </summary>
-    public static Vector2 NextBuildingPosition => Singleton<StreetManager>._instance._firstBuildingPoint.position + (_totalBuildingWidth * new Vector3(-1, -0.57735026f, 0));
+    public static Vector2 NextBuildingPosition => _instance._firstBuildingPoint.position + (_totalBuildingWidth * new Vector3(-1, -0.57735026f, 0));
 
     /// <summary>
     /// Same diagonal as the street; the 1.4 lift and 2.8 * 0.6 scale put the preview's center above
@@ -54,16 +54,16 @@ public class StreetManager : Singleton<StreetManager>
     public static List<ExitPoint> ExitPoints => _exitPoints;
     public static List<HiddenObjectSpot> HiddenObjectSpots => _hiddenObjectSpots;
 
-    public static StreetPath[] StreetPaths => Singleton<StreetManager>._instance._streetPaths;
-    public static StreetPath[] BikePaths => Singleton<StreetManager>._instance._bikePaths;
-    public static StreetPath CatPath => Singleton<StreetManager>._instance._catPath;
-    public static List<Transform> CatEntries => Singleton<StreetManager>._instance._streetConstructor.GetCatEntries();
+    public static StreetPath[] StreetPaths => _instance._streetPaths;
+    public static StreetPath[] BikePaths => _instance._bikePaths;
+    public static StreetPath CatPath => _instance._catPath;
+    public static List<Transform> CatEntries => _instance._streetConstructor.GetCatEntries();
 
     /// <summary>
     /// Includes the previewed building's width and trailing padding, so the street extent covers a
     /// building that is not yet registered.
     /// </summary>
-    public static float TotalBuildingWidth => _totalBuildingWidth + (_previewedBuildingData != null ? _previewedBuildingData.SlotWidth : 0) + Singleton<StreetManager>._instance._lastBuildingPadding;
+    public static float TotalBuildingWidth => _totalBuildingWidth + (_previewedBuildingData != null ? _previewedBuildingData.SlotWidth : 0) + _instance._lastBuildingPadding;
 
     [SerializeField] private float _lastBuildingPadding = 0.5f;
     [SerializeField] private int _spritesOrderDelta = 10;
@@ -97,9 +97,9 @@ public class StreetManager : Singleton<StreetManager>
         _exitPoints.Clear();
         _buildingBonusInteractionPoints.Clear();
         _hiddenObjectSpots.Clear();
-        _exitPoints.Add(Singleton<StreetManager>._instance._streetExitPoint1);
-        _exitPoints.Add(Singleton<StreetManager>._instance._streetExitPoint2);
-        Singleton<StreetManager>._instance._streetConstructor.Initialize();
+        _exitPoints.Add(_instance._streetExitPoint1);
+        _exitPoints.Add(_instance._streetExitPoint2);
+        _instance._streetConstructor.Initialize();
     }
 
     /// <summary>
@@ -130,8 +130,8 @@ public class StreetManager : Singleton<StreetManager>
         // Loaded buildings are not treated as freshly placed, so no building stays marked as last
         // placed after a load.
         _lastPlacedBuilding = null;
-        Singleton<StreetManager>._instance._streetConstructor.ConstructNeededPavement();
-        Singleton<StreetManager>._instance._streetConstructor.RefreshStreetElements();
+        _instance._streetConstructor.ConstructNeededPavement();
+        _instance._streetConstructor.RefreshStreetElements();
 
         // People and beauty are restored from the save totals rather than summed from buildings,
         // so the two can disagree if a save is inconsistent.
@@ -154,7 +154,7 @@ public class StreetManager : Singleton<StreetManager>
     private static Building AddBuildingOnLoad(BuildingData buildingData)
     {
         Building building = Instantiate(buildingData.Prefab, NextBuildingPosition, Quaternion.identity);
-        building.GetComponent<SpritesOrderer>().ChangeSpritesOrder(_nextBuildingSpriteOrder * Singleton<StreetManager>._instance._spritesOrderDelta);
+        building.GetComponent<SpritesOrderer>().ChangeSpritesOrder(_nextBuildingSpriteOrder * _instance._spritesOrderDelta);
         _nextBuildingSpriteOrder++;
         building.InitializePreview();
         building.Initialize(buildingData);
@@ -256,10 +256,10 @@ public class StreetManager : Singleton<StreetManager>
         _previewedBuilding = Instantiate(buildingData.Prefab, NextBuildingPosition, Quaternion.identity);
         _previewedBuilding.InitializePreview();
         _previewedBuildingData = buildingData;
-        _previewedBuilding.GetComponent<SpritesOrderer>().ChangeSpritesOrder(_nextBuildingSpriteOrder * Singleton<StreetManager>._instance._spritesOrderDelta);
+        _previewedBuilding.GetComponent<SpritesOrderer>().ChangeSpritesOrder(_nextBuildingSpriteOrder * _instance._spritesOrderDelta);
         _nextBuildingSpriteOrder++;
 
-        Singleton<StreetManager>._instance._streetConstructor.ConstructNeededPavement();
+        _instance._streetConstructor.ConstructNeededPavement();
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ public class StreetManager : Singleton<StreetManager>
         Destroy(_previewedBuilding.gameObject);
         _previewedBuilding = null;
         _previewedBuildingData = null;
-        Singleton<StreetManager>._instance._streetConstructor.ConstructNeededPavement();
+        _instance._streetConstructor.ConstructNeededPavement();
     }
 
     public static void AddPreviewedBuilding()
@@ -290,7 +290,7 @@ public class StreetManager : Singleton<StreetManager>
         _previewedBuilding = null;
         _previewedBuildingData = null;
         
-        Singleton<StreetManager>._instance._streetConstructor.RefreshStreetElements();
+        _instance._streetConstructor.RefreshStreetElements();
         SoundsManager.PlaySound(ESoundName.Building);
     }
 
@@ -377,8 +377,8 @@ public class StreetManager : Singleton<StreetManager>
 
         _totalBuildingWidth -= building.Data.SlotWidth;
         _buildings.Remove(building);
-        Singleton<StreetManager>._instance._streetConstructor.ConstructNeededPavement();
-        Singleton<StreetManager>._instance._streetConstructor.RefreshStreetElements();
+        _instance._streetConstructor.ConstructNeededPavement();
+        _instance._streetConstructor.RefreshStreetElements();
 
         Destroy(building.gameObject);
     }

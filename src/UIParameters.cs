@@ -48,28 +48,28 @@ public class UIParameters : Singleton<UIParameters>
   [Header("Thought Previews Icons")]
   [SerializeField] private ThoughtPreviewIcon[] _thoughtPreviewIcons;
 
-  public static Color ColorPositive => Singleton<UIParameters>._instance._colorPositive;
-  public static Color ColorNegative => Singleton<UIParameters>._instance._colorNegative;
-  public static Color ColorMoney => Singleton<UIParameters>._instance._colorMoney;
-  public static Color ColorObjectivePositive => Singleton<UIParameters>._instance._colorObjectivePositive;
-  public static Color ColorObjectiveNeutral => Singleton<UIParameters>._instance._colorObjectiveNeutral;
-  public static Color ColorObjectiveNegative => Singleton<UIParameters>._instance._colorObjectiveNegative;
-  public static string HexaEmphasis => Singleton<UIParameters>._instance._hexaEmphasis;
-  public static string HexaPositive => Singleton<UIParameters>._instance._hexaPositive;
-  public static string HexaNegative => Singleton<UIParameters>._instance._hexaNegative;
-  public static Sprite CheckNo => Singleton<UIParameters>._instance._checkNo;
-  public static Sprite CheckYes => Singleton<UIParameters>._instance._checkYes;
-  public static Sprite CheckMissionNo => Singleton<UIParameters>._instance._checkMissionNo;
-  public static Sprite CheckMissionYes => Singleton<UIParameters>._instance._checkMissionYes;
-  public static Sprite CheckMissionOptionalNo => Singleton<UIParameters>._instance._checkMissionOptionalNo;
-  public static Sprite CheckMissionOptionalYes => Singleton<UIParameters>._instance._checkMissionOptionalYes;
+  public static Color ColorPositive => _instance._colorPositive;
+  public static Color ColorNegative => _instance._colorNegative;
+  public static Color ColorMoney => _instance._colorMoney;
+  public static Color ColorObjectivePositive => _instance._colorObjectivePositive;
+  public static Color ColorObjectiveNeutral => _instance._colorObjectiveNeutral;
+  public static Color ColorObjectiveNegative => _instance._colorObjectiveNegative;
+  public static string HexaEmphasis => _instance._hexaEmphasis;
+  public static string HexaPositive => _instance._hexaPositive;
+  public static string HexaNegative => _instance._hexaNegative;
+  public static Sprite CheckNo => _instance._checkNo;
+  public static Sprite CheckYes => _instance._checkYes;
+  public static Sprite CheckMissionNo => _instance._checkMissionNo;
+  public static Sprite CheckMissionYes => _instance._checkMissionYes;
+  public static Sprite CheckMissionOptionalNo => _instance._checkMissionOptionalNo;
+  public static Sprite CheckMissionOptionalYes => _instance._checkMissionOptionalYes;
 
   /// <summary>
   /// An unmatched color yields a default-constructed entry rather than null.
   /// </summary>
   public static CustomizationButtonColor GetCustomizationButtonColor(ECustomizationColor color)
   {
-    foreach (CustomizationButtonColor buttonColor in Singleton<UIParameters>._instance._buttonColors)
+    foreach (CustomizationButtonColor buttonColor in _instance._buttonColors)
     {
       if (color == buttonColor.Color)
       {
@@ -87,12 +87,12 @@ public class UIParameters : Singleton<UIParameters>
   public static Sprite GetShopLevelSprite(int level)
   {
     if (level <= 0
-      || level > Singleton<UIParameters>._instance._shopLevelSprites.Length)
+      || level > _instance._shopLevelSprites.Length)
     {
       return null;
     }
 
-    return Singleton<UIParameters>._instance._shopLevelSprites[level - 1];
+    return _instance._shopLevelSprites[level - 1];
   }
 
   /// <summary>
@@ -101,17 +101,17 @@ public class UIParameters : Singleton<UIParameters>
   /// </summary>
   public static Color GetBackgroundColor(float value)
   {
-    if (value >= Singleton<UIParameters>._instance._positiveBackgroundThreshold)
+    if (value >= _instance._positiveBackgroundThreshold)
     {
-      return Singleton<UIParameters>._instance._colorBackgroundPositive;
+      return _instance._colorBackgroundPositive;
     }
 
-    if (value >= Singleton<UIParameters>._instance._neutralBackgroundThreshold)
+    if (value >= _instance._neutralBackgroundThreshold)
     {
-      return Singleton<UIParameters>._instance._colorBackgroundNeutral;
+      return _instance._colorBackgroundNeutral;
     }
 
-    return Singleton<UIParameters>._instance._colorBackgroundNegative;
+    return _instance._colorBackgroundNegative;
   }
 
   /// <summary>
@@ -120,7 +120,7 @@ public class UIParameters : Singleton<UIParameters>
   public static Sprite GetThoughtPreviewIcon(
     EThoughtPreviewTheme theme)
   {
-    foreach (ThoughtPreviewIcon data in Singleton<UIParameters>._instance._thoughtPreviewIcons)
+    foreach (ThoughtPreviewIcon data in _instance._thoughtPreviewIcons)
     {
       if (theme == data.Theme)
       {

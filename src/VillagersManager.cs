@@ -15,8 +15,8 @@ public class VillagersManager : Singleton<VillagersManager>
     /// Counts only villagers that have appeared, while RemainingVillagersCount counts every child
     /// under the holder.
     /// </summary>
-    public static int CurrentVillagersCount => Singleton<VillagersManager>._instance._dailyVillagersHolder.GetComponentsInChildren<Villager>().Where(x => x.HasAppeared).Sum(x => 1);
-    public static int RemainingVillagersCount => Singleton<VillagersManager>._instance._dailyVillagersHolder.childCount;
+    public static int CurrentVillagersCount => _instance._dailyVillagersHolder.GetComponentsInChildren<Villager>().Where(x => x.HasAppeared).Sum(x => 1);
+    public static int RemainingVillagersCount => _instance._dailyVillagersHolder.childCount;
 
     public static float TotalRandomNewPeopleWeight => _totalRandomNewPeopleWeight;
     private static float _totalRandomNewPeopleWeight;
@@ -62,7 +62,7 @@ public class VillagersManager : Singleton<VillagersManager>
             villager.FirstTimeInitialize();
         }
         villager.DailyInitialize();
-        villager.transform.SetParent(Singleton<VillagersManager>._instance._dailyVillagersHolder);
+        villager.transform.SetParent(_instance._dailyVillagersHolder);
         villager.AddInteraction(randomInteraction);
 
         return villager;
@@ -74,7 +74,7 @@ public class VillagersManager : Singleton<VillagersManager>
     public static void DeactivateVillager(Villager villager)
     {
         villager.gameObject.SetActive(false);
-        villager.transform.SetParent(Singleton<VillagersManager>._instance._pooledVillagersHolder);
+        villager.transform.SetParent(_instance._pooledVillagersHolder);
         _villagerPools[villager.ClientType].Enqueue(villager);
     }
 }

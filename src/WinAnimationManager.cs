@@ -17,7 +17,7 @@ public class WinAnimationManager : Singleton<WinAnimationManager>
     public static void StartAnimation(DialogueManager.DialogueCompletedCallback callback)
     {
         _callback = callback;
-        Singleton<WinAnimationManager>._instance._animator.SetTrigger(ANIMATOR_TRIGGER_WIN);
+        _instance._animator.SetTrigger(ANIMATOR_TRIGGER_WIN);
         _isPlayingAnimation = true;
     }
 

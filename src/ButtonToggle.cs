@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class ButtonToggle : MonoBehaviour
 {
-    private const string ANIMATOR_TRIGGER_TOGGLED = "Toggled";
+    private const string ANIMATOR_BOOL_TOGGLED = "Toggled";
 
     [SerializeField] private Toggle _toggle;
     [SerializeField] private Animator _animator;
@@ -14,6 +14,6 @@ public class ButtonToggle : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        _animator.SetBool(ANIMATOR_TRIGGER_TOGGLED, _toggle.isOn);
+        _animator.SetBool(ANIMATOR_BOOL_TOGGLED, _toggle.isOn);
     }
 }

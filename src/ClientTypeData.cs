@@ -48,12 +48,9 @@ public class ClientTypeData : ScriptableObject
         return _articleProfitClientsMultiplierCurve.Evaluate(profit);
     }
 
-    /// <summary>
-    /// The argument is named revenue but is evaluated on the grade curve axis.
-    /// </summary>
-    public float GetGradeClientsMultiplier(int revenue)
+    public float GetGradeClientsMultiplier(int grade)
     {
-        return _gradeClientsMultiplierCurve.Evaluate(revenue);
+        return _gradeClientsMultiplierCurve.Evaluate(grade);
     }
 
     [SerializeField] private EClientType _name;

@@ -137,19 +137,19 @@ public class HUDManager : Singleton<HUDManager>
     {
         _instance._speedText.text = $"x{Mathf.RoundToInt(TimeManager.TimeSpeed)}";
 
-        EdaytimeSpeedName currentSpeedInt = TimeManager.GetCurrentSpeedName();
+        EdaytimeSpeedName currentSpeed = TimeManager.GetCurrentSpeedName();
         // SetIsOnWithoutNotify keeps the toggles in sync without firing their callbacks, which
         // would otherwise call ChangeTimeSpeed again.
-        _instance._toggleSpeedPaused.SetIsOnWithoutNotify(currentSpeedInt == EdaytimeSpeedName.Paused);
-        _instance._toggleSpeedNormal.SetIsOnWithoutNotify(currentSpeedInt == EdaytimeSpeedName.Normal);
-        _instance._toggleSpeedFast.SetIsOnWithoutNotify(currentSpeedInt == EdaytimeSpeedName.Fast);
-        _instance._toggleSpeedVeryFast.SetIsOnWithoutNotify(currentSpeedInt == EdaytimeSpeedName.VeryFast);
+        _instance._toggleSpeedPaused.SetIsOnWithoutNotify(currentSpeed == EdaytimeSpeedName.Paused);
+        _instance._toggleSpeedNormal.SetIsOnWithoutNotify(currentSpeed == EdaytimeSpeedName.Normal);
+        _instance._toggleSpeedFast.SetIsOnWithoutNotify(currentSpeed == EdaytimeSpeedName.Fast);
+        _instance._toggleSpeedVeryFast.SetIsOnWithoutNotify(currentSpeed == EdaytimeSpeedName.VeryFast);
 
         if (GameManager.GameState == EGameState.Daytime)
         {
             // During the day, the top-right menus hide while time runs and come back only when
             // paused.
-            HideTopRightMenus(currentSpeedInt != EdaytimeSpeedName.Paused);
+            HideTopRightMenus(currentSpeed != EdaytimeSpeedName.Paused);
         }
     }
 

@@ -338,19 +338,19 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
     {
         // Counts distinct client types that some shop of this type serves at top grade, not the
         // number of perfect shops: two shops perfect for the same client type count once.
-        HashSet<EClientType> maxGradeShopFoods = new();
+        HashSet<EClientType> maxGradeClientTypes = new();
         foreach (var shop in ShopsManager.GetShopsByType(data.BuildingTypeParameter))
         {
             foreach (var clientType in GameData.ExistingClientTypes)
             {
                 if (shop.GetGrade(clientType) == GameParameters.MaxShopGrade)
                 {
-                    maxGradeShopFoods.Add(clientType);
+                    maxGradeClientTypes.Add(clientType);
                 }
             }
         }
 
-        return maxGradeShopFoods.Count >= data.IntParameter;
+        return maxGradeClientTypes.Count >= data.IntParameter;
     }
 
     /// <summary>
@@ -569,14 +569,14 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
     /// </summary>
     private static ObjectiveProgression GetProgressPerfectShopTypeRecipeMoreThan(ObjectiveData data)
     {
-        HashSet<EClientType> maxGradeShopFoods = new();
+        HashSet<EClientType> maxGradeClientTypes = new();
         foreach (var shop in ShopsManager.GetShopsByType(data.BuildingTypeParameter))
         {
             foreach (var clientType in GameData.ExistingClientTypes)
             {
                 if (shop.GetGrade(clientType) == GameParameters.MaxShopGrade)
                 {
-                    maxGradeShopFoods.Add(clientType);
+                    maxGradeClientTypes.Add(clientType);
                 }
             }
         }
@@ -584,9 +584,9 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
         return new ObjectiveProgression
         {
             HasProgression = true,
-            ValueText = $"{maxGradeShopFoods.Count}",
+            ValueText = $"{maxGradeClientTypes.Count}",
             TotalText = $"{data.IntParameter}",
-            Progression = Mathf.Clamp01((float)maxGradeShopFoods.Count / data.IntParameter),
+            Progression = Mathf.Clamp01((float)maxGradeClientTypes.Count / data.IntParameter),
         };
     }
 

@@ -57,8 +57,8 @@ public class ShopNameDisplay : MonoBehaviour
         }
         // The keyboard is placed over the field's pixel-adjusted rect; the float coordinates are
         // truncated to whole pixels.
-        var safeArea = RectTransformUtility.PixelAdjustRect(rectTransform, canvas);
-        Steamworks.SteamUtils.ShowFloatingGamepadTextInput(Steamworks.EFloatingGamepadTextInputMode.k_EFloatingGamepadTextInputModeModeSingleLine, (int)safeArea.x, (int)safeArea.y, (int)safeArea.size.x, (int)safeArea.size.y);
+        var fieldRect = RectTransformUtility.PixelAdjustRect(rectTransform, canvas);
+        Steamworks.SteamUtils.ShowFloatingGamepadTextInput(Steamworks.EFloatingGamepadTextInputMode.k_EFloatingGamepadTextInputModeModeSingleLine, (int)fieldRect.x, (int)fieldRect.y, (int)fieldRect.size.x, (int)fieldRect.size.y);
     }
     #endregion
 }

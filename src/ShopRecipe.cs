@@ -107,9 +107,9 @@ public class ShopRecipe : Shop
         }
 
         int res = GameParameters.MaxShopGrade;
-        // Despite its name, this stays true only when every quantity is 0, and an empty recipe
-        // then forces the grade to 0.
-        bool anyIngredientPresent = true;
+        // This stays true only when every quantity is 0, and an empty recipe then forces the
+        // grade to 0.
+        bool allQuantitiesZero = true;
 
         foreach (KeyValuePair<EIngredientName, int> recipeItem in _ingredientsQuantity)
         {
@@ -121,11 +121,11 @@ public class ShopRecipe : Shop
 
             if (quantity > 0)
             {
-                anyIngredientPresent = false;
+                allQuantitiesZero = false;
             }
         }
 
-        if (anyIngredientPresent)
+        if (allQuantitiesZero)
         {
             res = 0;
         }

@@ -45,9 +45,9 @@ public class UpgradeWindow : MonoBehaviour
         if (!_building.IsUpgraded)
         {
             #region Refresh Window
-            // This is the day's percentage price change; it only drives the badge, while the shown
-            // price comes from TruePrice.
-            int upgradePrice = DailyEventsManager.GetUpgradesPriceChangePercentage();
+            // The day's percentage price change only drives the badge; the shown price comes from
+            // TruePrice.
+            int priceChangePercentage = DailyEventsManager.GetUpgradesPriceChangePercentage();
             #region Refresh Button1
             UpgradeData upgradeData1 = _building.Upgrades[0];
 
@@ -56,10 +56,10 @@ public class UpgradeWindow : MonoBehaviour
             _upgrade1TextPrice.color = MoneyManager.Money >= upgradeData1.TruePrice ? UIParameters.ColorPositive : UIParameters.ColorNegative;
             // The badge is hidden at 0%; a rise shows "+" with the negative colour, e.g. "+15%",
             // and a cut shows the positive colour, e.g. "-10%".
-            _upgrade1DiscountObject.SetActive(upgradePrice != 0);
-            string upgrade1Prefix = upgradePrice > 0 ? "+" : "";
-            _upgrade1DiscountText.text = $"{upgrade1Prefix}{upgradePrice}%";
-            _upgrade1DiscountBackground.color = upgradePrice > 0 ? UIParameters.ColorNegative : UIParameters.ColorPositive;
+            _upgrade1DiscountObject.SetActive(priceChangePercentage != 0);
+            string upgrade1Prefix = priceChangePercentage > 0 ? "+" : "";
+            _upgrade1DiscountText.text = $"{upgrade1Prefix}{priceChangePercentage}%";
+            _upgrade1DiscountBackground.color = priceChangePercentage > 0 ? UIParameters.ColorNegative : UIParameters.ColorPositive;
             _upgrade1TextDetails.text = upgradeData1.Details ?? "";
             _upgrade1TextEffects.text = _building.GetUpgradeDescription(upgradeData1);
             _upgrade1ShopLevelStars.SetActive(upgradeData1.NewShopLevel > 0);
@@ -82,10 +82,10 @@ public class UpgradeWindow : MonoBehaviour
                 _upgrade2Icon.sprite = upgradeData2.UISprite;
                 _upgrade2TextPrice.text = $"${upgradeData2.TruePrice}";
                 _upgrade2TextPrice.color = MoneyManager.Money >= upgradeData2.TruePrice ? UIParameters.ColorPositive : UIParameters.ColorNegative;
-                _upgrade2DiscountObject.SetActive(upgradePrice != 0);
+                _upgrade2DiscountObject.SetActive(priceChangePercentage != 0);
                 // The second badge reuses the first prefix because both use the same percentage.
-                _upgrade2DiscountText.text = $"{upgrade1Prefix}{upgradePrice}%";
-                _upgrade2DiscountBackground.color = upgradePrice > 0 ? UIParameters.ColorNegative : UIParameters.ColorPositive;
+                _upgrade2DiscountText.text = $"{upgrade1Prefix}{priceChangePercentage}%";
+                _upgrade2DiscountBackground.color = priceChangePercentage > 0 ? UIParameters.ColorNegative : UIParameters.ColorPositive;
                 _upgrade2TextDetails.text = upgradeData2.Details ?? "";
                 _upgrade2TextEffects.text = _building.GetUpgradeDescription(upgradeData2);
                 _upgrade2ShopLevelStars.SetActive(upgradeData2.NewShopLevel > 0);

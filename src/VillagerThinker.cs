@@ -28,11 +28,11 @@ public class VillagerThinker : MonoBehaviour
     /// </summary>
     public void FirstTimeInitialize()
     {
-        ClientTypeData clientType = _villager.ClientTypeData;
-        _name = clientType.GetRandomName();
+        ClientTypeData clientTypeData = _villager.ClientTypeData;
+        _name = clientTypeData.GetRandomName();
         _nameText.text = _name;
-        _clientTypeIcon.sprite = clientType.Icon;
-        _clientTypeTooltip.Refresh(clientType.IconTooltip);
+        _clientTypeIcon.sprite = clientTypeData.Icon;
+        _clientTypeTooltip.Refresh(clientTypeData.IconTooltip);
     }
 
     /// <summary>

@@ -45,7 +45,7 @@ public class VillagersManager : Singleton<VillagersManager>
         // Entry and first target are picked independently from the same list, so a villager can
         // get its entry point as its destination.
         ExitPoint entryPoint = StreetManager.ExitPoints[Random.Range(0, StreetManager.ExitPoints.Count)];
-        ExitPoint randomInteraction = StreetManager.ExitPoints[Random.Range(0, StreetManager.ExitPoints.Count)];
+        ExitPoint exitPoint = StreetManager.ExitPoints[Random.Range(0, StreetManager.ExitPoints.Count)];
 
         Villager villager;
         // Pooled villagers reuse their state and only get DailyInitialize; FirstTimeInitialize
@@ -63,7 +63,7 @@ public class VillagersManager : Singleton<VillagersManager>
         }
         villager.DailyInitialize();
         villager.transform.SetParent(_instance._dailyVillagersHolder);
-        villager.AddInteraction(randomInteraction);
+        villager.AddInteraction(exitPoint);
 
         return villager;
     }

@@ -17,10 +17,10 @@ public class Bird : MonoBehaviour
     private float _pauseTimer;
     private bool _hasReachedPausePoint;
    
-    public void Initialize(Vector3 pausePoint, Vector3 EndPoint)
+    public void Initialize(Vector3 pausePoint, Vector3 endPoint)
     {
         _pausePoint = pausePoint;
-        _endPoint = EndPoint;
+        _endPoint = endPoint;
         _pauseTimer = 0;
     }
 

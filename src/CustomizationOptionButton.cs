@@ -45,7 +45,7 @@ public class CustomizationOptionButton : MonoBehaviour
     /// Fires on both on and off changes, so a toggle being switched off by the group also reports
     /// its index.
     /// </summary>
-    public void OnToggleClicked(bool p)
+    public void OnToggleClicked(bool isOn)
     {
         _selector.SelectOption(_index);
     }

@@ -160,7 +160,7 @@ public class DialogueManager : Singleton<DialogueManager>
         // Characters between '<' and '>' are rich-text tags: they are added with no delay and no
         // sound, so tags never show half-typed.
         bool isInsideBalise = false;
-        int i = 0;
+        int charactersUntilSound = 0;
         foreach (char c in _currentLine.ToCharArray())
         {
             _contentText.text += c;
@@ -180,11 +180,11 @@ public class DialogueManager : Singleton<DialogueManager>
                 // A sound plays on the first visible character and then every
                 // _dialogueSoundFrequency characters; with 5 that is characters 1, 6, 11 and so
                 // on.
-                i--;
-                if (i <= 0)
+                charactersUntilSound--;
+                if (charactersUntilSound <= 0)
                 {
                     SoundsManager.PlaySound(ESoundName.Dialogue, 1, Random.Range(0.9f, 1.1f));
-                    i = _dialogueSoundFrequency;
+                    charactersUntilSound = _dialogueSoundFrequency;
                 }
 
                 float delay;

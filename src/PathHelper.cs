@@ -13,7 +13,7 @@ public static class PathHelper
     {
         List<Vector3> path = new();
         bool goingDown = end.x < start.x;
-        bool itercepts;
+        bool found;
 
         StreetPath streetPath = StreetManager.StreetPaths[Random.Range(0, StreetManager.StreetPaths.Length)];
         Vector3 streetDirection = streetPath.Point2Transform.position - streetPath.Point1Transform.position;
@@ -22,8 +22,8 @@ public static class PathHelper
 
         // The leaving direction depends on both travel direction and side of street, so the first
         // leg always heads toward the street line.
-        Vector2 segmentOne = GetSidewalkIntersection(start, (Vector2)start + (goingDown && isStartInsideStreet || goingDown == false && isStartInsideStreet == false ? Vector2.down : Vector2.right), streetPath, out itercepts);
-        if (!itercepts)
+        Vector2 segmentOne = GetSidewalkIntersection(start, (Vector2)start + (goingDown && isStartInsideStreet || goingDown == false && isStartInsideStreet == false ? Vector2.down : Vector2.right), streetPath, out found);
+        if (!found)
         {
             Debug.LogError($"[PathManager] No Street Point found for starting position {start}");
         }
@@ -33,9 +33,9 @@ public static class PathHelper
         {
             // Legs along the same axis are parallel, which makes this intersection fail; the error
             // is only logged and Vector2.zero is still added to the path.
-            Vector2 segmentIntermediate = GetLinesIntersection(start, (Vector2)start + (goingDown ? Vector2.down : Vector2.right), end, (Vector2)end + (goingDown ? Vector2.right : Vector2.down), out itercepts);
+            Vector2 segmentIntermediate = GetLinesIntersection(start, (Vector2)start + (goingDown ? Vector2.down : Vector2.right), end, (Vector2)end + (goingDown ? Vector2.right : Vector2.down), out found);
 
-            if (!itercepts)
+            if (!found)
             {
                 Debug.LogError($"[PathManager] No Street Point found for before street");
             }
@@ -46,8 +46,8 @@ public static class PathHelper
         {
             path.Add(segmentOne);
 
-            Vector2 segmentThree = GetSidewalkIntersection(end, (Vector2)end + (goingDown && isEndInsideStreet || goingDown == false && isEndInsideStreet == false ? Vector2.right : Vector2.down), streetPath, out itercepts);
-            if (!itercepts)
+            Vector2 segmentThree = GetSidewalkIntersection(end, (Vector2)end + (goingDown && isEndInsideStreet || goingDown == false && isEndInsideStreet == false ? Vector2.right : Vector2.down), streetPath, out found);
+            if (!found)
             {
                 Debug.LogError($"[PathManager] No Street Point found for end position {end}");
             }
@@ -105,15 +105,15 @@ public static class PathHelper
         // whatever the direction of travel.
         Vector2 segmentDirection = new Vector2(-Mathf.Sqrt(3f), 1f);
 
-        Vector2 segmentOne = GetSidewalkIntersection(start, (Vector2)start + segmentDirection, streetPath, out bool itercepts);
-        if (!itercepts)
+        Vector2 segmentOne = GetSidewalkIntersection(start, (Vector2)start + segmentDirection, streetPath, out bool found);
+        if (!found)
         {
             Debug.LogError($"[PathManager] No Street Point found for starting position {start} for cat");
         }
         path.Add(segmentOne);
 
-        Vector2 segmentThree = GetSidewalkIntersection(end, (Vector2)end + segmentDirection, streetPath, out itercepts);
-        if (!itercepts)
+        Vector2 segmentThree = GetSidewalkIntersection(end, (Vector2)end + segmentDirection, streetPath, out found);
+        if (!found)
         {
             Debug.LogError($"[PathManager] No Street Point found for end position {end}");
         }

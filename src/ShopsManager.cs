@@ -13,7 +13,7 @@ public class ShopsManager : Singleton<ShopsManager>
     /// This count only goes up and is never cleared, even by Initialize, so display numbers and ids
     /// keep climbing and a removed shop's number is not reused.
     /// </summary>
-    private static readonly Dictionary<EBuildingType, int> _ShopsBuiltCountByType = new Dictionary<EBuildingType, int>();
+    private static readonly Dictionary<EBuildingType, int> _shopsBuiltCountByType = new Dictionary<EBuildingType, int>();
     private static readonly List<Shop> _shops = new List<Shop>();
 
     private static readonly Dictionary<EClientType, Dictionary<EBuildingType, int>> _bestShopsGrades =
@@ -141,14 +141,14 @@ public class ShopsManager : Singleton<ShopsManager>
         if (!_shopsByType.ContainsKey(shop.Data.BuildingType))
         {
             _shopsByType[shop.Data.BuildingType] = new List<Shop>();
-            _ShopsBuiltCountByType[shop.Data.BuildingType] = 0;
+            _shopsBuiltCountByType[shop.Data.BuildingType] = 0;
         }
 
         _shopsByType[shop.Data.BuildingType].Add(shop);
-        _ShopsBuiltCountByType[shop.Data.BuildingType]++;
+        _shopsBuiltCountByType[shop.Data.BuildingType]++;
 
-        shop.SetDisplayName($"{shop.Data.DefaultDisplayName} {_ShopsBuiltCountByType[shop.Data.BuildingType]}");
-        shop.SetUniqueId($"{shop.Data.BuildingType}_{_ShopsBuiltCountByType[shop.Data.BuildingType]}");
+        shop.SetDisplayName($"{shop.Data.DefaultDisplayName} {_shopsBuiltCountByType[shop.Data.BuildingType]}");
+        shop.SetUniqueId($"{shop.Data.BuildingType}_{_shopsBuiltCountByType[shop.Data.BuildingType]}");
     }
 
     public static void RemoveShop(Shop shop)

@@ -249,8 +249,7 @@ public class Building : MonoBehaviour
     public void MoveUp(float distance)
     {
         // Moves along the isometric axis: y is x divided by √3. A distance of 1 gives (1, 0.577).
-        Vector3 target = transform.position + new Vector3(distance, distance / Mathf.Sqrt(3), 0);
-        transform.position = target;
+        transform.position += new Vector3(distance, distance / Mathf.Sqrt(3), 0);
     }
     
     

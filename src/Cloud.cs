@@ -15,8 +15,7 @@ public class Cloud : MonoBehaviour
     private void Update()
     {
         // The direction vector is not normalized, so actual speed is twice _speed.
-        Vector3 newPos = transform.position + _speed * Time.deltaTime * new Vector3(Mathf.Sqrt(3f), 1f, 0f);
-        transform.position = newPos;
+        transform.position += _speed * Time.deltaTime * new Vector3(Mathf.Sqrt(3f), 1f, 0f);
 
         if (transform.position.x >= 20f) Destroy(gameObject);
     }

@@ -177,8 +177,7 @@ public class DaytimeManager : Singleton<DaytimeManager>
 
     private void UpdateBackgroundColor()
     {
-        Color skyColor = _skyGradient.Evaluate(DayProgress);
-        Camera.main.backgroundColor = skyColor;
+        Camera.main.backgroundColor = _skyGradient.Evaluate(DayProgress);
     }
 
     /// <summary>

@@ -55,7 +55,7 @@ public class GameStatsManager : Singleton<GameStatsManager>
     /// </summary>
     public static GameStatsManagerSaveData PrepareSaveData()
     {
-        GameStatsManagerSaveData saveData = new GameStatsManagerSaveData
+        return new GameStatsManagerSaveData
         {
             BikesClicked = _bikesClicked,
             CatsClicked = _catsClicked,
@@ -65,8 +65,6 @@ public class GameStatsManager : Singleton<GameStatsManager>
             HasMissedTanuki = _hasMissedTanuki,
             HasMissedBike = _hasMissedBike,
         };
-
-        return saveData;
     }
 
     /// <summary>

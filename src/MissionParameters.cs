@@ -88,7 +88,6 @@ public class MissionParameters : SingletonMultiScene<MissionParameters>
       Debug.LogError(string.Format(
         "No MissionData found for {0}",
         missionName));
-      return;
     }
   }
 

@@ -311,9 +311,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
     /// </summary>
     private bool IsDailyMoneyMoreThan(ObjectiveData data)
     {
-        var stats = DailyStatsManager.CompletedStats;
-
-        return stats.Money.Total >= data.IntParameter;
+        return DailyStatsManager.CompletedStats.Money.Total >= data.IntParameter;
     }
 
     /// <summary>

@@ -67,14 +67,12 @@ public static class SettingsManager
 
     public static SettingsSaveData PrepareSaveData()
     {
-        SettingsSaveData settingsSaveData = new SettingsSaveData
+        return new SettingsSaveData
         {
             IsVillagerClickZoom = _isVillagerClickZoom,
             IsVillagerClickPause = _isVillagerClickPause,
             IsVillagerClickFollow = _isVillagerClickFollow,
             IsBigCursor = _isBigCursor
         };
-
-        return settingsSaveData;
     }
 }

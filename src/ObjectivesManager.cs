@@ -482,7 +482,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
         // throwing.
         if (StreetManager.People.ContainsKey(data.ClientTypeParameter) == false)
         {
-            return new ObjectiveProgression { HasProgression = true, ValueText = $"{0}", TotalText = $"{data.IntParameter}", Progression = 0, };
+            return new ObjectiveProgression { HasProgression = true, ValueText = "0", TotalText = $"{data.IntParameter}", Progression = 0, };
         }
 
         return new ObjectiveProgression
@@ -548,7 +548,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
         if (StreetManager.People.ContainsKey(EClientType.Young) == false || StreetManager.People.ContainsKey(EClientType.Old) == false)
         {
             // No bar is shown while either group is absent from the table.
-            return new ObjectiveProgression { HasProgression = false, ValueText = $"{0}", TotalText = $"{data.IntParameter}", Progression = 0, };
+            return new ObjectiveProgression { HasProgression = false, ValueText = "0", TotalText = $"{data.IntParameter}", Progression = 0, };
         }
 
         // The bar compares the young share, in percent as the check rounds it, to the target.
@@ -730,7 +730,7 @@ public class ObjectivesManager : Singleton<ObjectivesManager>
         {
             HasProgression = true,
             ValueText = $"{value}",
-            TotalText = $"1",
+            TotalText = "1",
             Progression = value,
         };
     }

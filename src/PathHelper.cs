@@ -37,7 +37,7 @@ public static class PathHelper
 
             if (!found)
             {
-                Debug.LogError($"[PathManager] No Street Point found for before street");
+                Debug.LogError("[PathManager] No Street Point found for before street");
             }
 
             path.Add(segmentIntermediate);

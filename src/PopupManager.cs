@@ -101,23 +101,23 @@ public class PopupManager : Singleton<PopupManager>
 
         // Every content block is hidden first so only the matching one stays visible; a popup of
         // any other PopupData type shows an empty frame.
-        _instance._shopHintContent.gameObject.SetActive(false);
-        _instance._dailyNewsContent.gameObject.SetActive(false);
-        _instance._unlockContent.gameObject.SetActive(false);
+        _instance._shopHintContent.SetActive(false);
+        _instance._dailyNewsContent.SetActive(false);
+        _instance._unlockContent.SetActive(false);
 
         if (popupData is PopupShopHintData shopHintPopup)
         {
-            _instance._shopHintContent.gameObject.SetActive(true);
+            _instance._shopHintContent.SetActive(true);
             _instance._shopHintDisplay.Refresh(shopHintPopup.ShopHintData);
         }
         else if (popupData is PopupDailyNewsData dailyNewsPopup)
         {
-            _instance._dailyNewsContent.gameObject.SetActive(true);
+            _instance._dailyNewsContent.SetActive(true);
             _instance.RefreshDailyNewsPopup(dailyNewsPopup.DailyEventData);
         }
         else if (popupData is PopupUnlockData unlockPopup)
         {
-            _instance._unlockContent.gameObject.SetActive(true);
+            _instance._unlockContent.SetActive(true);
             _instance.RefreshUnlockPopup(unlockPopup);
 
             SoundsManager.PlaySound(ESoundName.Unlock);

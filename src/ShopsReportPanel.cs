@@ -45,8 +45,8 @@ public class ShopsReportPanel : MonoBehaviour
     {
         // Page p shows shops 2p and 2p+1. With 3 shops, page 1 shows shop 2 and hides the second
         // report.
-        bool hasShop0 = _currentPage * 2 >= ShopsManager.Shops.Count ? false : true;
-        bool hasShop1 = _currentPage * 2 + 1 >= ShopsManager.Shops.Count ? false : true;
+        bool hasShop0 = _currentPage * 2 < ShopsManager.Shops.Count;
+        bool hasShop1 = _currentPage * 2 + 1 < ShopsManager.Shops.Count;
 
         _shopReport1.gameObject.SetActive(hasShop0);
         _shopReport2.gameObject.SetActive(hasShop1);

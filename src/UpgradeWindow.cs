@@ -10,21 +10,21 @@ public class UpgradeWindow : MonoBehaviour
 {
     #region Serialized Fields
     [SerializeField] GameObject _twoOptionsIntro, _oneOptionIntro;
-    [SerializeField, Header("Button 1")] UnityEngine.UI.Button _button1;
-    [SerializeField] UnityEngine.UI.Image _upgrade1Icon;
+    [SerializeField, Header("Button 1")] Button _button1;
+    [SerializeField] Image _upgrade1Icon;
     [SerializeField] TMP_Text _upgrade1TextPrice;
     [SerializeField] GameObject _upgrade1DiscountObject;
-    [SerializeField] UnityEngine.UI.Image _upgrade1DiscountBackground;
+    [SerializeField] Image _upgrade1DiscountBackground;
     [SerializeField] TMP_Text _upgrade1DiscountText;
     [SerializeField] TMP_Text _upgrade1TextDetails;
     [SerializeField] TMP_Text _upgrade1TextEffects;
     [SerializeField] GameObject _upgrade1ShopLevelStars;
     [SerializeField, Header("Button 2")] GameObject[] _button2GameObjects;
-    [SerializeField] UnityEngine.UI.Button _button2;
-    [SerializeField] UnityEngine.UI.Image _upgrade2Icon;
+    [SerializeField] Button _button2;
+    [SerializeField] Image _upgrade2Icon;
     [SerializeField] TMP_Text _upgrade2TextPrice;
     [SerializeField] GameObject _upgrade2DiscountObject;
-    [SerializeField] UnityEngine.UI.Image _upgrade2DiscountBackground;
+    [SerializeField] Image _upgrade2DiscountBackground;
     [SerializeField] TMP_Text _upgrade2DiscountText;
     [SerializeField] TMP_Text _upgrade2TextDetails;
     [SerializeField] TMP_Text _upgrade2TextEffects;

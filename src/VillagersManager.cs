@@ -15,13 +15,13 @@ public class VillagersManager : Singleton<VillagersManager>
     /// Counts only villagers that have appeared, while RemainingVillagersCount counts every child
     /// under the holder.
     /// </summary>
-    public static int CurrentVillagersCount => _instance._dailyVillagersHolder.GetComponentsInChildren<Villager>().Where(x => x.HasAppeared).Sum(x => 1);
+    public static int CurrentVillagersCount => _instance._dailyVillagersHolder.GetComponentsInChildren<Villager>().Count(x => x.HasAppeared);
     public static int RemainingVillagersCount => _instance._dailyVillagersHolder.childCount;
 
     public static float TotalRandomNewPeopleWeight => _totalRandomNewPeopleWeight;
     private static float _totalRandomNewPeopleWeight;
 
-    [HeaderAttribute("Holders")]
+    [Header("Holders")]
     [SerializeField] private Transform _dailyVillagersHolder;
     [SerializeField] private Transform _pooledVillagersHolder;
 

@@ -301,12 +301,12 @@ public static class DataBuildings
         Set(building, "_animator", animator);
         Set(building, "_spritesOrderer", orderer);
 
-        if (data is ShopData)
+        if (data is ShopData shopData)
         {
             Shop shop = data is ShopRecipeData ? root.AddComponent<ShopRecipe>() : root.AddComponent<ShopSelection>();
             EVillagerInteractionAnimTrigger trigger = data is ShopRecipeData
-                ? _recipeShops.First(s => s.theme == ((ShopData)data).ThoughtRecipeTheme).trigger
-                : _selectionShops.First(s => s.theme == ((ShopData)data).ThoughtRecipeTheme).trigger;
+                ? _recipeShops.First(s => s.theme == shopData.ThoughtRecipeTheme).trigger
+                : _selectionShops.First(s => s.theme == shopData.ThoughtRecipeTheme).trigger;
             GameObject holder = Child(root, "ShopPoints", cx, cy - 0.5f);
             ShopPoint[] points = new ShopPoint[2];
             for (int i = 0; i < points.Length; i++)

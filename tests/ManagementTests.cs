@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9-15 (building selection, customization, shop management, services, upgrades, demolition)
-/// in Sandbox Builder: $1000, four houses (16 people, beauty 4), every building and service.
+/// Building selection, customization, shop management, services, upgrades and demolition in
+/// Sandbox Builder: $1000, four houses (16 people, beauty 4), every building and service.
 /// </summary>
 public class ManagementTests
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The menu scene's jobs: main menu, missions, sandbox, settings, credits, quit, scene transitions.
+/// The menu scene: main menu, missions, sandbox, settings, credits, quit, scene transitions.
 /// </summary>
 public class MenuTests
 {

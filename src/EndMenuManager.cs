@@ -42,7 +42,7 @@ public class EndMenuManager : Singleton<EndMenuManager>
     private void Update()
     {
         if(Input.GetKeyDown(KeyCode.Escape))
-            SceneTransitionManager.LoadScene("MenuScene");
+            SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_MENU);
 
         UpdateLightbugs();
     }

@@ -146,7 +146,7 @@ public class IntroOutroManager : Singleton<IntroOutroManager>
     {
         if (MissionParameters.CurrentMissionName == EMissionName.Mission5)
         {
-            SceneTransitionManager.LoadScene("EndScene");
+            SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_MENU_END);
             return;
         }
 
@@ -163,13 +163,13 @@ public class IntroOutroManager : Singleton<IntroOutroManager>
         MissionParameters.SetMission(newMission);
         // The mission is set first so the default save loaded next belongs to the new mission.
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnMenuButtonClicked()
     {
         SaveManager.SaveMission();
-        SceneTransitionManager.LoadScene("MenuScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_MENU);
     }
 
     public void OnRestartButtonClicked()
@@ -177,6 +177,6 @@ public class IntroOutroManager : Singleton<IntroOutroManager>
         // Restart re-selects the current mission and discards its progress with a default save.
         MissionParameters.SetMission(MissionParameters.CurrentMissionName);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 }

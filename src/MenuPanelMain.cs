@@ -37,13 +37,13 @@ public class MenuPanelMain : MenuPanel
         if (SaveManager.HasLoadedMissionSave)
         {
             MissionParameters.SetMission(SaveManager.MissionSaveData.MissionName);
-            SceneTransitionManager.LoadScene("GameScene");
+            SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
         }
         else
         {
             MissionParameters.SetMission(EMissionName.Mission1);
             SaveManager.LoadDefaultMissionSave();
-            SceneTransitionManager.LoadScene("GameScene");
+            SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
         }
     }
 

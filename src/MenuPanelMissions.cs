@@ -28,34 +28,34 @@ public class MenuPanelMissions : MenuPanel
     {
         MissionParameters.SetMission(EMissionName.Mission1);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnMission2ButtonClicked()
     {
         MissionParameters.SetMission(EMissionName.Mission2);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnMission3ButtonClicked()
     {
         MissionParameters.SetMission(EMissionName.Mission3);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnMission4ButtonClicked()
     {
         MissionParameters.SetMission(EMissionName.Mission4);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnMission5ButtonClicked()
     {
         MissionParameters.SetMission(EMissionName.Mission5);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 }

@@ -24,14 +24,14 @@ public class MenuPanelSandbox : MenuPanel
     {
         MissionParameters.SetMission(EMissionName.SandboxBuilder);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnSandboxPlannerStartButtonClicked()
     {
         MissionParameters.SetMission(EMissionName.SandboxPlanner);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     /// <summary>
@@ -41,13 +41,13 @@ public class MenuPanelSandbox : MenuPanel
     {
         SaveManager.LoadPlayerSandboxBuilderSave();
         MissionParameters.SetMission(SaveManager.MissionSaveData.MissionName);
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnSandboxPlannerContinueButtonClicked()
     {
         SaveManager.LoadPlayerSandboxPlannerSave();
         MissionParameters.SetMission(SaveManager.MissionSaveData.MissionName);
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 }

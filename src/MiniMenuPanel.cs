@@ -71,7 +71,7 @@ public class MiniMenuPanel : MonoBehaviour {
         ManagementManager.HideButtons();
     }
     public void OnBackToMenuClicked() {
-        SceneTransitionManager.LoadScene("MenuScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_MENU);
     }
 
     public void OnNextMissionClicked() {
@@ -88,7 +88,7 @@ public class MiniMenuPanel : MonoBehaviour {
         // mission.
         MissionParameters.SetMission(nextMissionName);
         SaveManager.LoadDefaultMissionSave();
-        SceneTransitionManager.LoadScene("GameScene");
+        SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
     }
 
     public void OnQuitGameClicked() {

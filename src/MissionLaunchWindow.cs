@@ -89,6 +89,6 @@ public class MissionLaunchWindow : MonoBehaviour
   public void OnMissionContinueButtonClicked()
   {
     MissionParameters.SetMission(SaveManager.MissionSaveData.MissionName);
-    SceneTransitionManager.LoadScene("GameScene");
+    SceneTransitionManager.LoadScene(SceneTransitionManager.SCENE_GAME);
   }
 }
